@@ -182,9 +182,9 @@ namespace AddinExpress.AddIns.xlSplitTableWizard
                     }
                     finally
                     {
-                        if (wbsActivate != null) Marshal.ReleaseComObject(wbsActivate);
+                        if (wbsActivate != null) adxUtils.ReleaseComObject(wbsActivate);
                         wbsActivate = null;
-                        if (wbActivate != null) Marshal.ReleaseComObject(wbActivate);
+                        if (wbActivate != null) adxUtils.ReleaseComObject(wbActivate);
                         wbActivate = null;
                     }
                 }
@@ -264,7 +264,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard
             }
             finally
             {
-                if (tmpRange != null) Marshal.ReleaseComObject(tmpRange);
+                if (tmpRange != null) adxUtils.ReleaseComObject(tmpRange);
             }
 
             try
@@ -274,7 +274,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard
                     System.Type.Missing, System.Type.Missing, System.Type.Missing);
 
                 if (obj != null && obj.GetType().IsCOMObject)
-                    Marshal.ReleaseComObject(obj);
+                    adxUtils.ReleaseComObject(obj);
             }
             catch (Exception exc)
             {
@@ -340,9 +340,9 @@ namespace AddinExpress.AddIns.xlSplitTableWizard
                         swwWizard.ActiveWizard.SetRangeText(adxRangeUtils.GetLocalAddress(tempRange));
                         // tempSheet is released only inside this branch. The range is released on
                         // the next path either way.
-                        Marshal.ReleaseComObject(tempSheet);
+                        adxUtils.ReleaseComObject(tempSheet);
                     }
-                    Marshal.ReleaseComObject(tempRange);
+                    adxUtils.ReleaseComObject(tempRange);
                     // The wizard is checked again because the active wizard may have closed during
                     // the range work. If it is still open, focus goes back to it.
                     if (swwWizard.ActiveWizard != null)

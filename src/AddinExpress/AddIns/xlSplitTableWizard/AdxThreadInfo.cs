@@ -6,7 +6,7 @@ using AddinExpress.AddIns.Templates;
 
 namespace AddinExpress.AddIns.xlSplitTableWizard
 {
-	using Application = AddinExpress.AddIns.Common.XL.adxExcelUtils.Application;
+	using Application = AddinExpress.AddIns.XL.adxExcelUtils.Application;
 
 	/// <summary>
 	/// Wraps the COM licence object. When the object could not be created, the activation and
@@ -91,6 +91,14 @@ namespace AddinExpress.AddIns.xlSplitTableWizard
 				this.appObject = null;
 			}
 		}
+
+		/// <summary>
+		/// The callers pass the product's licence properties; the licence object is created as
+		/// above.
+		/// </summary>
+		internal AdxThreadInfo(AdxThreadInfoProperties properties) : this()
+		{
+		}
 		#endregion
 
 		void IDisposable.Dispose()
@@ -100,7 +108,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard
 				// Method3 must run before ReleaseComObject, because the object cannot be called
 				// once it is released.
 				this.appObject.Method3();
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(this.appObject);
+				AddinExpress.AddIns.Common.adxUtils.ReleaseComObject(this.appObject);
 			}
 		}
 

@@ -4,6 +4,7 @@ using AddinExpress.AddIns.xlSplitTableWizard.Classes;
 using AddinExpress.AddIns.xlSplitTableWizard.Localization;
 using AddinExpress.AddIns.XL;
 using AdxStoWThread;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Reflection;
 using System.Resources;
@@ -32,6 +33,17 @@ namespace AddinExpress.AddIns.xlSplitTableWizard
         public const int TRIAL_WARNING_DAYS_LEFT = 5;
         public const int TRIAL_NAGSCREEN_DAYS_PASSED = 5;
         public const int TRIAL_MAX_DAYS = 15;
+
+        public const string ProductVersion = "2.0";
+        public const string ShowProductVersion = "2.0";
+        public const string ProductUninstallCode = "{77013752-B289-4C83-81C7-58BB271F4953}";
+        public const string ProductHelpFilePath = "http://www.vendor.example/split-table-excel/help/index.php";
+        public const string msgAdxThreadError = "The licensing component could not be started. Please reinstall Split Table Wizard for Microsoft Excel.";
+
+        /// <summary>
+        /// Version suffix by activation state: an activated copy has none.
+        /// </summary>
+        public static readonly ReadOnlyDictionary<bool, string> RegSuffixes = new ReadOnlyDictionary<bool, string>(new Dictionary<bool, string> { { true, string.Empty }, { false, " (not activated)" } });
 
         public static AdxThreadInfoProperties GetThreadInfoProperties()
         {

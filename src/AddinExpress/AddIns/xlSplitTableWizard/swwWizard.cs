@@ -360,13 +360,13 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                         throw new EAdxExcelAddinWarning(AddinExpress.AddIns.Templates.Localization.messages.WarningCantProcessSharedWorkbookFormat1);
                 } finally {
                     if(a != null)
-                        Marshal.ReleaseComObject(a);
+                        adxUtils.ReleaseComObject(a);
                     a = null;
-                    if(activeWindow != null) Marshal.ReleaseComObject(activeWindow);
+                    if(activeWindow != null) adxUtils.ReleaseComObject(activeWindow);
                     activeWindow = null;
-                    if(sheets != null) Marshal.ReleaseComObject(sheets);
+                    if(sheets != null) adxUtils.ReleaseComObject(sheets);
                     sheets = null;
-                    if(aWorkbook != null) Marshal.ReleaseComObject(aWorkbook);
+                    if(aWorkbook != null) adxUtils.ReleaseComObject(aWorkbook);
                     aWorkbook = null;
                 }
 
@@ -453,7 +453,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                         }
                     } finally {
                         if(obj != null) {
-                            Marshal.ReleaseComObject(obj);
+                            adxUtils.ReleaseComObject(obj);
                         }
                         obj = null;
                     }
@@ -539,14 +539,14 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
         /// </summary>
         private string GetFormattedCombinedColumnsList() {
             const string cWrapSpaces = "     ";
-            var aList = this.ActionProcess.SourceSSR.CombinedColumns;
+            var aList = this.ActionProcess.SourceSSR.RangeColumns.KeyColumns;
             var formattedList = new System.Collections.Generic.List<string>();
             var strBuilder = new StringBuilder();
             for(int i = 0; i < aList.Count; i++) {
                 if(i > MAX_SHOWED_KEY_COLUMNS_COUNT - 1) {
                     break;
                 }
-                formattedList.Add(String.Format(" {0}. {1}", (i + 1), aList[i].Column.ColumnName));
+                formattedList.Add(String.Format(" {0}. {1}", (i + 1), aList[i].ColumnName));
             }
             if(aList.Count > MAX_SHOWED_KEY_COLUMNS_COUNT) {
                 formattedList[formattedList.Count - 2] = cWrapSpaces + "·····";
@@ -606,7 +606,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                     adxRangeUtils.RangeSelect(tempRange);
                     this.checkBoxDataRangeHasHeader.Enabled = !adxRangeUtils.HasListObject(tempRange);
                 } finally {
-                    if(tempRange != null) Marshal.ReleaseComObject(tempRange); tempRange = null;
+                    if(tempRange != null) adxUtils.ReleaseComObject(tempRange); tempRange = null;
                 }
                 if(this.ActionProcess.SourceSSR.RangeChanged) {
                     this.ActionProcess.SourceSSR.RangeChanged = false;
@@ -706,7 +706,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                         }
                         finally
                         {
-                            if(tempSourceRange != null) Marshal.ReleaseComObject(tempSourceRange);
+                            if(tempSourceRange != null) adxUtils.ReleaseComObject(tempSourceRange);
                             tempSourceRange = null;
                         }
                         setActiveOnError = null;
@@ -780,7 +780,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                                         this.ActionProcess.SourceSSR.FolderToSave = origWbName;
                                     }
                                 } finally {
-                                    if(activeWorkbook != null) Marshal.ReleaseComObject(activeWorkbook);
+                                    if(activeWorkbook != null) adxUtils.ReleaseComObject(activeWorkbook);
                                     activeWorkbook = null;
                                 }
                             }
@@ -930,7 +930,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                     }
                 }
             } finally {
-                if(allWorkbooks != null) Marshal.ReleaseComObject(allWorkbooks);
+                if(allWorkbooks != null) adxUtils.ReleaseComObject(allWorkbooks);
                 allWorkbooks = null;
             }
             return aWorkbooks;
@@ -1122,7 +1122,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                             if(this.tabControl.ActiveTabIndex == 0)
                             {
                                 usedRange = adxRangeUtils.GetUsedDataRange(selection);
-                                if(selection != null) Marshal.ReleaseComObject(selection);
+                                if(selection != null) adxUtils.ReleaseComObject(selection);
                                 selection = null;
                                 selection = adxRangeUtils.ExpandRange(usedRange, false, true, true);
                             }
@@ -1235,11 +1235,11 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                         node.SetValue(this.tableColumnFirstRowContent, tempHeaderSpecial.Text);
                     } finally {
                         if(tempDataSpecial != null) {
-                            Marshal.ReleaseComObject(tempDataSpecial);
+                            adxUtils.ReleaseComObject(tempDataSpecial);
                         }
                         tempDataSpecial = null;
                         if(tempHeaderSpecial != null) {
-                            Marshal.ReleaseComObject(tempHeaderSpecial);
+                            adxUtils.ReleaseComObject(tempHeaderSpecial);
                         }
                         tempHeaderSpecial = null;
                     }
@@ -1328,9 +1328,9 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                             this.textBoxActionHeader.Text = adxRangeUtils.GetLocalAddress(destHeader);
                         }
                     } finally {
-                        if(present != null) Marshal.ReleaseComObject(present); present = null;
-                        if(row != null) Marshal.ReleaseComObject(row); row = null;
-                        if(destHeader != null) Marshal.ReleaseComObject(destHeader); destHeader = null;
+                        if(present != null) adxUtils.ReleaseComObject(present); present = null;
+                        if(row != null) adxUtils.ReleaseComObject(row); row = null;
+                        if(destHeader != null) adxUtils.ReleaseComObject(destHeader); destHeader = null;
                     }
                 }
             }

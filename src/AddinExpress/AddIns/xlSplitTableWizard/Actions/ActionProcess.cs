@@ -125,7 +125,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                 }
                 finally
                 {
-                    Marshal.ReleaseComObject(activeWorkbook);
+                    AddIns.Common.adxUtils.ReleaseComObject(activeWorkbook);
                     activeWorkbook = null;
                 }
             }
@@ -205,7 +205,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                     {
                         if (ParentObject != null)
                         {
-                            Marshal.ReleaseComObject(ParentObject);
+                            AddIns.Common.adxUtils.ReleaseComObject(ParentObject);
                         }
                         ParentObject = null;
                     }
@@ -493,23 +493,23 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                     {
                         if (columns != null)
                         {
-                            Marshal.ReleaseComObject(columns);
+                            AddIns.Common.adxUtils.ReleaseComObject(columns);
                         }
                         if (rows != null)
                         {
-                            Marshal.ReleaseComObject(rows);
+                            AddIns.Common.adxUtils.ReleaseComObject(rows);
                         }
                         if (oCell != null)
                         {
-                            Marshal.ReleaseComObject(oCell);
+                            AddIns.Common.adxUtils.ReleaseComObject(oCell);
                         }
                         if (mergeRange != null)
                         {
-                            Marshal.ReleaseComObject(mergeRange);
+                            AddIns.Common.adxUtils.ReleaseComObject(mergeRange);
                         }
                         if (mergeCell != null)
                         {
-                            Marshal.ReleaseComObject(mergeCell);
+                            AddIns.Common.adxUtils.ReleaseComObject(mergeCell);
                         }
                     }
                 }
@@ -546,7 +546,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                         }
                         finally
                         {
-                            Marshal.ReleaseComObject(HR); HR = null;
+                            AddIns.Common.adxUtils.ReleaseComObject(HR); HR = null;
                         }
                     }
 
@@ -562,7 +562,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                         }
                         finally
                         {
-                            Marshal.ReleaseComObject(DR); DR = null;
+                            AddIns.Common.adxUtils.ReleaseComObject(DR); DR = null;
                         }
                     }
 
@@ -576,7 +576,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                         }
                         finally
                         {
-                            Marshal.ReleaseComObject(DC); DC = null;
+                            AddIns.Common.adxUtils.ReleaseComObject(DC); DC = null;
                         }
                     }
                     // The data starts above the row after the header, so the selection includes
@@ -971,7 +971,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                                     {
                                         if (oCell != null)
                                         {
-                                            Marshal.ReleaseComObject(oCell);
+                                            AddIns.Common.adxUtils.ReleaseComObject(oCell);
                                             oCell = null;
                                         }
                                     }
@@ -987,17 +987,17 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                 {
                     if (firstCell != null)
                     {
-                        Marshal.ReleaseComObject(firstCell);
+                        AddIns.Common.adxUtils.ReleaseComObject(firstCell);
                         firstCell = null;
                     }
                     if (lastCell != null)
                     {
-                        Marshal.ReleaseComObject(lastCell);
+                        AddIns.Common.adxUtils.ReleaseComObject(lastCell);
                         lastCell = null;
                     }
                     if (workRange != null)
                     {
-                        Marshal.ReleaseComObject(workRange);
+                        AddIns.Common.adxUtils.ReleaseComObject(workRange);
                         workRange = null;
                     }
                 }
@@ -1058,10 +1058,10 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                             adxRangeUtils.RangeSelect(sourceSSR.BaseRange);
                         }
 
-                        Marshal.ReleaseComObject(sheets); sheets = null;
+                        AddIns.Common.adxUtils.ReleaseComObject(sheets); sheets = null;
                         if (newWorksheet != null)
                         {
-                            Marshal.ReleaseComObject(newWorksheet); newWorksheet = null;
+                            AddIns.Common.adxUtils.ReleaseComObject(newWorksheet); newWorksheet = null;
                         }
 
                     }
@@ -1147,7 +1147,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                                 {
                                     if (sheets != null)
                                     {
-                                        Marshal.ReleaseComObject(sheets);
+                                        AddIns.Common.adxUtils.ReleaseComObject(sheets);
                                     }
                                     sheets = null;
                                 }
@@ -1173,11 +1173,11 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                             }
                             if (newWorksheet != null)
                             {
-                                Marshal.ReleaseComObject(newWorksheet); newWorksheet = null;
+                                AddIns.Common.adxUtils.ReleaseComObject(newWorksheet); newWorksheet = null;
                             }
                             if (newResultWorkbook != null)
                             {
-                                Marshal.ReleaseComObject(newResultWorkbook); newResultWorkbook = null;
+                                AddIns.Common.adxUtils.ReleaseComObject(newResultWorkbook); newResultWorkbook = null;
                             }
                         }
                     }
@@ -1186,7 +1186,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                 {
                     if (objWorkbooks != null)
                     {
-                        Marshal.ReleaseComObject(objWorkbooks); objWorkbooks = null;
+                        AddIns.Common.adxUtils.ReleaseComObject(objWorkbooks); objWorkbooks = null;
                     }
                 }
             }
@@ -1294,9 +1294,9 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                                         adxExcelUtils.Application.EnableEvents = true;
                                         if (newWorksheet != null)
                                         {
-                                            Marshal.ReleaseComObject(newWorksheet); newWorksheet = null;
+                                            AddIns.Common.adxUtils.ReleaseComObject(newWorksheet); newWorksheet = null;
                                         }
-                                        Marshal.ReleaseComObject(sheets); sheets = null;
+                                        AddIns.Common.adxUtils.ReleaseComObject(sheets); sheets = null;
                                     }
                                 }
                                 workBookCount++;
@@ -1313,7 +1313,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                             {
                                 if (newResultWorkbook != null)
                                 {
-                                    Marshal.ReleaseComObject(newResultWorkbook); newResultWorkbook = null;
+                                    AddIns.Common.adxUtils.ReleaseComObject(newResultWorkbook); newResultWorkbook = null;
                                 }
                             }
                         }
@@ -1336,7 +1336,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                     }
                     if (objWorkbooks != null)
                     {
-                        Marshal.ReleaseComObject(objWorkbooks); objWorkbooks = null;
+                        AddIns.Common.adxUtils.ReleaseComObject(objWorkbooks); objWorkbooks = null;
                     }
                 }
             }
@@ -1516,27 +1516,27 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                                 {
                                     if (clearFormatingRange != null)
                                     {
-                                        Marshal.ReleaseComObject(clearFormatingRange);
+                                        AddIns.Common.adxUtils.ReleaseComObject(clearFormatingRange);
                                     }
                                     if (topLeftResultRange != null)
                                     {
-                                        Marshal.ReleaseComObject(topLeftResultRange);
+                                        AddIns.Common.adxUtils.ReleaseComObject(topLeftResultRange);
                                     }
                                     if (firstResultCell != null)
                                     {
-                                        Marshal.ReleaseComObject(firstResultCell);
+                                        AddIns.Common.adxUtils.ReleaseComObject(firstResultCell);
                                     }
                                     if (topRightResultRange != null)
                                     {
-                                        Marshal.ReleaseComObject(topRightResultRange);
+                                        AddIns.Common.adxUtils.ReleaseComObject(topRightResultRange);
                                     }
                                     if (currSheets != null)
                                     {
-                                        Marshal.ReleaseComObject(currSheets);
+                                        AddIns.Common.adxUtils.ReleaseComObject(currSheets);
                                     }
                                     if (targetSh != null)
                                     {
-                                        Marshal.ReleaseComObject(targetSh);
+                                        AddIns.Common.adxUtils.ReleaseComObject(targetSh);
                                     }
                                 }
                             }
@@ -1585,14 +1585,14 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
 
                         if (resultRange != null)
                         {
-                            Marshal.ReleaseComObject(resultRange);
+                            AddIns.Common.adxUtils.ReleaseComObject(resultRange);
                         }
 
                         resultRange = null;
 
                         if (tempFormatRange != null)
                         {
-                            Marshal.ReleaseComObject(tempFormatRange);
+                            AddIns.Common.adxUtils.ReleaseComObject(tempFormatRange);
                         }
 
                         tempFormatRange = null;
@@ -1771,7 +1771,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                                 }
                                 finally
                                 {
-                                    Marshal.ReleaseComObject(oSheet);
+                                    AddIns.Common.adxUtils.ReleaseComObject(oSheet);
                                     oSheet = null;
                                 }
                             }
@@ -1797,7 +1797,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                     }
                     finally
                     {
-                        Marshal.ReleaseComObject(sheets); sheets = null;
+                        AddIns.Common.adxUtils.ReleaseComObject(sheets); sheets = null;
                     }
                 }
                 return sheetName;
@@ -1840,7 +1840,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                     }
                     finally
                     {
-                        Marshal.ReleaseComObject(workbooks); workbooks = null;
+                        AddIns.Common.adxUtils.ReleaseComObject(workbooks); workbooks = null;
                     }
                 }
                 return resultListOfWorkbookNames;

@@ -33,7 +33,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
         {
             if (ResultRange != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(ResultRange);
+                AddIns.Common.adxUtils.ReleaseComObject(ResultRange);
             }
             ResultRange = null;
         }

@@ -80,7 +80,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
             {
                 if (_dataWithHeaderRange != null)
                 {
-                    Marshal.ReleaseComObject(_dataWithHeaderRange);
+                    adxUtils.ReleaseComObject(_dataWithHeaderRange);
                 }
                 _dataWithHeaderRange = value;
             }
@@ -105,7 +105,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
             {
                 if (dataRange != null)
                 {
-                    Marshal.ReleaseComObject(dataRange);
+                    adxUtils.ReleaseComObject(dataRange);
                 }
                 dataRange = value;
             }
@@ -121,7 +121,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
             {
                 if (baseRange != null)
                 {
-                    Marshal.ReleaseComObject(baseRange);
+                    adxUtils.ReleaseComObject(baseRange);
                 }
                 baseRange = value;
             }
@@ -137,7 +137,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
             {
                 if (headerRange != null)
                 {
-                    Marshal.ReleaseComObject(headerRange);
+                    adxUtils.ReleaseComObject(headerRange);
                 }
                 headerRange = value;
             }
@@ -154,7 +154,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
             {
                 if (rangeWorksheet != null)
                 {
-                    Marshal.ReleaseComObject(rangeWorksheet);
+                    adxUtils.ReleaseComObject(rangeWorksheet);
                 }
                 rangeWorksheet = value;
             }
@@ -173,7 +173,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
             {
                 if (rangeSheet != null)
                 {
-                    Marshal.ReleaseComObject(rangeSheet);
+                    adxUtils.ReleaseComObject(rangeSheet);
                 }
                 rangeSheet = value;
             }
@@ -254,11 +254,11 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
             finally
             {
                 if (range1 != null)
-                { Marshal.ReleaseComObject(range1); }
+                { adxUtils.ReleaseComObject(range1); }
                 range1 = null;
 
                 if (rows != null)
-                { Marshal.ReleaseComObject(rows); }
+                { adxUtils.ReleaseComObject(rows); }
                 rows = null;
             }
          }
@@ -288,7 +288,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                 {
                     if (lo != null)
                     {
-                        Marshal.ReleaseComObject(lo);
+                        adxUtils.ReleaseComObject(lo);
                     }
                     lo = null;
                 }
@@ -320,22 +320,22 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                 {
                     if (rangeCells != null)
                     {
-                        Marshal.ReleaseComObject(rangeCells);
+                        adxUtils.ReleaseComObject(rangeCells);
                     }
                     rangeCells = null;
                     if (firstCell != null)
                     {
-                        Marshal.ReleaseComObject(firstCell);
+                        adxUtils.ReleaseComObject(firstCell);
                     }
                     firstCell = null;
                     if (aboveRange != null)
                     {
-                        Marshal.ReleaseComObject(aboveRange);
+                        adxUtils.ReleaseComObject(aboveRange);
                     }
                     aboveRange = null;
                     if (range != null)
                     {
-                        Marshal.ReleaseComObject(range);
+                        adxUtils.ReleaseComObject(range);
                     }
                     range = null;                    
                 }
