@@ -41,6 +41,38 @@ namespace xlSplitTableWizard.Tests
             }
         }
 
+        [Fact]
+        public void MessagesSentBackReachTheManagerAfterTheCallReturns()
+        {
+            using (var host = new Host(Table()))
+            {
+                var manager = AddinManager.Getinstance();
+                var source = host.Excel.ActiveWorkbook;
+                var result = host.Excel.Workbooks.Add();
+                source.Activate();
+                manager.stResultMessage = "3 workbooks have been created.";
+                manager.workbookNameToActivate = result.Name;
+                host.Module.SendMessage((int)manager.uiUserMsg, System.IntPtr.Zero, System.IntPtr.Zero);
+                host.Module.SendMessage((int)manager.uiUserMsgActivateWorkbook, System.IntPtr.Zero, System.IntPtr.Zero);
+                Assert.Empty(host.Texts);
+                Assert.Equal(2, host.Module.DispatchMessages());
+                Assert.Equal("3 workbooks have been created.", host.Texts.First());
+                Assert.Contains(host.Texts, t => t.Contains("buy a licence"));
+                Assert.Same(result, host.Excel.ActiveWorkbook);
+            }
+        }
+
+        [Fact]
+        public void RegisterAndUnregisterRecordTheAddinForExcel()
+        {
+            string key = AddinExpress.MSO.ADXAddinModule.AddinsKey + "\\SplitTableExcel.AddinModule";
+            AddinModule.AddinRegister(typeof(AddinModule));
+            using (var registered = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key))
+                Assert.Equal(3, registered.GetValue("LoadBehavior"));
+            AddinModule.AddinUnregister(typeof(AddinModule));
+            Assert.Null(Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key));
+        }
+
         [Theory]
         [InlineData("no workbook")]
         [InlineData("not user control")]
