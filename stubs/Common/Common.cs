@@ -91,7 +91,6 @@ namespace AddinExpress.AddIns.Common
     {
         ADXExcelAppEvents GetEvents();
         ADXAddinModule Instance { get; }
-        Microsoft.Office.Interop.Excel._Application ExcelApp { get; }
     }
 
     public interface IModule
@@ -105,30 +104,16 @@ namespace AddinExpress.AddIns.Common
     {
         private static readonly List<IModule> modules = new List<IModule>();
 
-        public static IMainModule MainModule { get; private set; }
-
-        public static void InitializeManager(IMainModule mainModule)
-        {
-            MainModule = mainModule;
-            modules.Clear();
-        }
+        public static void InitializeManager(IMainModule mainModule) => modules.Clear();
 
         public static void Add(IModule module) => modules.Add(module);
-
-        public static void EnableButtons(bool enable) => modules.ForEach(m => m.EnableButtons(enable));
     }
 
-    /// <summary>Forms kept for the add-in's lifetime; disposed when the add-in shuts down.</summary>
+    /// <summary>Forms the library keeps for the add-in's lifetime; the stand-in keeps none, so there is nothing to dispose.</summary>
     public static class FormsManager
     {
-        private static readonly List<Form> forms = new List<Form>();
-
-        public static void Add(Form form) => forms.Add(form);
-
         public static void DisposeStatic()
         {
-            forms.ForEach(f => f.Dispose());
-            forms.Clear();
         }
     }
 }

@@ -26,7 +26,6 @@ namespace AddinExpress.AddIns.Templates.Localization
         public static string WorksheetOptionTransitionExpEval_MenuPath_2010 => "File > Options > Advanced > Lotus compatibility";
         public static string NoWorkbook => "Please open a workbook first.";
         public static string NotUserControl => "Excel is not under user control.";
-        public static string SelectionHasNoCurrentRegion => "The selection has no data around it. Please select a cell inside a table.";
         public static string SeveralAreas => "Please select a single range. Ranges of several areas are not supported.";
         public static string NotOnWorksheet => "Please select a range on a worksheet.";
     }

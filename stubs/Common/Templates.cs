@@ -13,25 +13,12 @@ namespace AddinExpress.AddIns.Templates
         SplitTableWizard
     }
 
-    /// <summary>What the licence check needs to know about a product.</summary>
+    /// <summary>What the licence check is told about a product; the stand-in's licence server needs none of it.</summary>
     public class AdxThreadInfoProperties
     {
-        public Type LicenceType { get; private set; }
-        public ResourceManager ProductStrings { get; private set; }
-        public ResourceManager ProductResources { get; private set; }
-        public Assembly ProductAssembly { get; private set; }
-        public Icon Icon { get; private set; }
-        public IxnenexAddinBuyNowUrlCode BuyNowUrlCode { get; private set; }
-
         public void Init(Type licenceType, ResourceManager productStrings, ResourceManager productResources, Assembly productAssembly,
             Icon icon, IxnenexAddinBuyNowUrlCode buyNowUrlCode)
         {
-            LicenceType = licenceType;
-            ProductStrings = productStrings;
-            ProductResources = productResources;
-            ProductAssembly = productAssembly;
-            Icon = icon;
-            BuyNowUrlCode = buyNowUrlCode;
         }
     }
 
@@ -45,9 +32,6 @@ namespace AddinExpress.AddIns.Templates
             SiteUrl = siteUrl;
             BuyUrl = buyUrl;
             Version = version;
-            HelpFilePath = helpFilePath;
-            Licence = licence;
-            Owner = owner;
         }
 
         public string ProductName { get; }
@@ -55,9 +39,6 @@ namespace AddinExpress.AddIns.Templates
         public string SiteUrl { get; }
         public string BuyUrl { get; }
         public string Version { get; }
-        public string HelpFilePath { get; }
-        public object Licence { get; }
-        public object Owner { get; }
     }
 
     /// <summary>A small dialog: text, links that open in the browser, and a Close button.</summary>

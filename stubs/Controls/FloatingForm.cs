@@ -59,35 +59,14 @@ namespace AddinExpress.AddIns.Windows
             }
         }
 
-        // Lets the host take a range from Excel while the form is open: RequestRange asks for the range
-        // dialog (ShowRangeDialog), ReportSelection hands back the picked address or a cancel (ShowSelection).
-        // Both do nothing while Enabled is false.
+        // Lets the user take a range from Excel while the form is open: ShowRangeDialog asks for Excel's
+        // range prompt, ShowSelection hands back the picked address or a cancel.
         public class RangeSelectionManager
         {
             public bool Enabled { get; set; }
 
             public event Action ShowRangeDialog;
             public event Action<string, bool> ShowSelection;
-
-            public bool RequestRange()
-            {
-                if (!Enabled)
-                {
-                    return false;
-                }
-                ShowRangeDialog?.Invoke();
-                return true;
-            }
-
-            public bool ReportSelection(string address, bool cancel)
-            {
-                if (!Enabled)
-                {
-                    return false;
-                }
-                ShowSelection?.Invoke(address, cancel);
-                return true;
-            }
         }
     }
 }

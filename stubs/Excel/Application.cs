@@ -38,17 +38,10 @@ namespace Microsoft.Office.Interop.Excel
         public bool ClipboardWindowVisible { get; set; }
         public bool Interactive { get; set; } = true;
         public XlReferenceStyle ReferenceStyle { get; set; } = XlReferenceStyle.xlA1;
-        public object CutCopyMode { get => Clip != null; set { if (!(value is bool b && b)) Clip = null; } }
 
         /// <summary>Excel's input box; the stand-in has no one to type, so it answers as a cancelled box does.</summary>
         public object InputBox(string Prompt, object Title = null, object Default = null, object Left = null, object Top = null,
             object HelpFile = null, object HelpContextID = null, object Type = null) => false;
-
-        public void Quit()
-        {
-            foreach (var b in Books.ToList())
-                b.Close(false);
-        }
     }
 
     public class Application : _Application

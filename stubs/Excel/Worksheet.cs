@@ -237,8 +237,6 @@ namespace Microsoft.Office.Interop.Excel
         public object TableStyle { get; set; }
         public object Parent => Sheet;
         public Range Range => new Range(Sheet, R);
-        public Range HeaderRowRange => ShowHeaders ? new Range(Sheet, new Rect(R.R1, R.C1, R.R1, R.C2)) : null;
         public Range DataBodyRange => ShowHeaders && R.Rows == 1 ? null : new Range(Sheet, new Rect(ShowHeaders ? R.R1 + 1 : R.R1, R.C1, R.R2, R.C2));
-        public void Unlist() => Sheet.Tables.Remove(this);
     }
 }
