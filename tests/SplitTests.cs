@@ -144,6 +144,21 @@ namespace xlSplitTableWizard.Tests
         }
 
         [Fact]
+        public void OnExcelBefore2003TheCountsArePublishedAndTheCultureComesBack()
+        {
+            using (var host = NewHost())
+            {
+                var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                host.Excel.Version = "10.0";
+                host.Excel.LanguageSettings.UILanguage = 1036;
+                var ap = Split(host, ResultMode.CurrentWorkbook);
+                ap.Run();
+                Assert.Equal(culture, System.Threading.Thread.CurrentThread.CurrentCulture);
+                Assert.Equal(string.Format(messages.msgFinalWorkSheetCount, 3), ap.GetFinalMessage());
+            }
+        }
+
+        [Fact]
         public void MoreThanTenGroupsAsksAndTheDontShowAgainBoxIsStored()
         {
             using (var host = NewHost(keys: 11))
@@ -228,6 +243,16 @@ namespace xlSplitTableWizard.Tests
                 Assert.Equal(new[] { "East.xlsx", "North.xlsx" }, Directory.GetFiles(other).Select(Path.GetFileName).OrderBy(f => f));
                 Assert.Equal(1, ap.ActionResult.WorkBookCount);
                 Assert.Single(host.Excel.Workbooks.Cast<Excel.Workbook>());
+
+                string templates = Path.Combine(dir, "templates");
+                Directory.CreateDirectory(templates);
+                host.Excel.ActiveWorkbook.SaveAs(Path.Combine(templates, "Source"), Excel.XlFileFormat.xlOpenXMLTemplateMacroEnabled);
+                File.WriteAllText(Path.Combine(templates, "North.xltm"), "old");
+                Messages.Shown.Clear();
+                host.Answer = info => DialogResult.No;
+                Split(host, ResultMode.MultipleWorkbooks, templates + "\\").Run();
+                Assert.Contains("North.xltm", Messages.Shown.Single().Text);
+                Assert.Equal("old", File.ReadAllText(Path.Combine(templates, "North.xltm")));
             }
         }
 

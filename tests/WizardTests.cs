@@ -57,6 +57,7 @@ namespace xlSplitTableWizard.Tests
 
                 Next(w);
                 Assert.Equal(1, Page(w));
+                Assert.NotSame(Field<Control>(w, "textBoxRange"), w.ActiveControl);
                 Assert.Equal(new[] { "Region", "Rep", "Amount" }, Column(w, 0));
                 Assert.Equal(new[] { "North", "Ann", "1" }, Column(w, 1));
                 Field<Table>(w, "table").Nodes[1].Checked = true;
@@ -66,11 +67,23 @@ namespace xlSplitTableWizard.Tests
                 Assert.Equal(2, Page(w));
                 Next(w);
                 Assert.Equal(3, Page(w));
+                Assert.Same(Field<Control>(w, "textBoxActionHeader"), w.ActiveControl);
+                var header = Field<Control>(w, "textBoxActionHeader");
+                string address = header.Text;
+                header.Text = "nowhere";
+                Field<Button>(w, "buttonFinish").PerformClick();
+                Assert.Equal(3, Page(w));
+                Assert.True(w.Visible);
+                Assert.Equal(new[] { tmsg.WarningSelectValidRange }, host.Texts);
+
+                Messages.Shown.Clear();
+                header.Text = address;
                 Field<Button>(w, "buttonFinish").PerformClick();
                 Assert.Equal(4, Page(w));
                 Assert.Empty(host.Texts);
                 Assert.Equal(1, host.Excel.ActiveWorkbook.Worksheets.Count);
                 Assert.False(w.Visible);
+                Assert.Equal(DialogResult.Cancel, w.DialogResult);
                 Assert.Contains("$A$2:$C$3", Text(w, "labelSingleRangeAction"));
                 Assert.Equal(" 1. Rep", Text(w, "labelSingleRangeKeyColumns").Trim('\r', '\n'));
             }
@@ -114,6 +127,24 @@ namespace xlSplitTableWizard.Tests
         }
 
         [Fact]
+        public void ARangeOnRow1AfterOneBelowItsHeaderTakesItsOwnFirstRowAsHeader()
+        {
+            using (var host = new Host(Table()))
+            using (var w = Open())
+            {
+                var range = Field<Control>(w, "textBoxRange");
+                range.Text = "Sheet1!$A$2:$C$3";
+                Next(w);
+                Assert.Equal(new[] { "North", "Ann", "1" }, Column(w, 1));
+                Back(w);
+                range.Text = "Sheet1!$A$1:$C$3";
+                Next(w);
+                Assert.Equal(new[] { "Region", "Rep", "Amount" }, Column(w, 0));
+                Assert.Equal(new[] { "North", "Ann", "1" }, Column(w, 1));
+            }
+        }
+
+        [Fact]
         public void DestinationPageWantsAFolderAndAsksBeforeReplacingAFile()
         {
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -140,6 +171,13 @@ namespace xlSplitTableWizard.Tests
                 Assert.Equal(2, Page(w));
                 Assert.Equal(new[] { string.Format(msg.msgReplaceFileExistsFormat, Path.Combine(dir, "Existing.xlsx")) }, host.Texts);
                 Assert.True(File.Exists(Path.Combine(dir, "Existing.xlsx")));
+
+                host.Excel.ActiveWorkbook.SaveAs(Path.Combine(dir, "Source"), Microsoft.Office.Interop.Excel.XlFileFormat.xlOpenXMLWorkbookMacroEnabled);
+                File.WriteAllText(Path.Combine(dir, "Existing.xlsm"), "");
+                Messages.Shown.Clear();
+                Field<TextBox>(w, "textBoxSaveTo").Text = "Existing";
+                Next(w);
+                Assert.Equal(new[] { string.Format(msg.msgReplaceFileExistsFormat, Path.Combine(dir, "Existing.xlsm")) }, host.Texts);
             }
             Directory.Delete(dir, true);
         }

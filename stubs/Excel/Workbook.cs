@@ -77,14 +77,15 @@ namespace Microsoft.Office.Interop.Excel
             var fmt = Range.Missing(FileFormat) ? (System.IO.Path.GetExtension(file).ToLowerInvariant() == ".csv" ? XlFileFormat.xlCSV : this.FileFormat) : (XlFileFormat)FileFormat;
             bool csv = fmt == XlFileFormat.xlCSV || fmt == XlFileFormat.xlCSVMac || fmt == XlFileFormat.xlCSVMSDOS;
             if (!System.IO.Path.HasExtension(file))
-                file += csv ? ".csv" : fmt == XlFileFormat.xlOpenXMLWorkbookMacroEnabled ? ".xlsm" : fmt == XlFileFormat.xlExcel8 || fmt == XlFileFormat.xlWorkbookNormal ? ".xls" : ".xlsx";
+                file += csv ? ".csv" : fmt == XlFileFormat.xlOpenXMLWorkbookMacroEnabled ? ".xlsm" : fmt == XlFileFormat.xlOpenXMLTemplateMacroEnabled ? ".xltm" : fmt == XlFileFormat.xlExcel8 || fmt == XlFileFormat.xlWorkbookNormal ? ".xls" : ".xlsx";
             if (string.IsNullOrEmpty(System.IO.Path.GetDirectoryName(file)))
                 file = System.IO.Path.Combine(App.DefaultFilePath, file);
             file = System.IO.Path.GetFullPath(file);
             if (csv)
                 MiniExcel.SaveAs(file, (Active ?? SheetList[0]).Values(), false, excelType: ExcelType.CSV, overwriteFile: true);
             else
-                MiniExcel.SaveAs(file, SheetList.ToDictionary(s => s.Name, s => (object)s.Values()), false, excelType: ExcelType.XLSX, overwriteFile: true);
+                using (var stream = File.Create(file))
+                    MiniExcel.SaveAs(stream, SheetList.ToDictionary(s => s.Name, s => (object)s.Values()), false, excelType: ExcelType.XLSX);
             dir = System.IO.Path.GetDirectoryName(file);
             Name = System.IO.Path.GetFileName(file);
             this.FileFormat = fmt;

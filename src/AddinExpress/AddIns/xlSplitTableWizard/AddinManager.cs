@@ -320,7 +320,10 @@ namespace AddinExpress.AddIns.xlSplitTableWizard
                 if (tempRange != null)
                 {
                     if (RangeIsNotValid(tempRange))
+                    {
+                        adxUtils.ReleaseComObject(tempRange);
                         return;
+                    }
 
                     Excel._Worksheet tempSheet = tempRange.Worksheet;
                     if (tempSheet != null)

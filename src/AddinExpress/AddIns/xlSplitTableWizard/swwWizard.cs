@@ -519,13 +519,16 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             this.Close();
         }
         /// <summary>
-        /// Close runs right after Processdata. Processdata may have set DialogResult to Cancel, but
-        /// it is overwritten with OK here.
+        /// Close runs right after Processdata, unless the wizard has left the finish page. A run
+        /// that finished, or that was stopped, closes with OK; a warning or a skipped run closes
+        /// with Cancel.
         /// </summary>
         private void internalFinishClick(object sender, EventArgs e) {
             this.Processdata();
-            this.DialogResult = DialogResult.OK;
-            this.Close();
+            if(this.tabControl.ActiveTab == this.tabPageFinish) {
+                this.DialogResult = this.DialogResult == DialogResult.OK || this.ActionProcess.CancelProcessing() ? DialogResult.OK : DialogResult.Cancel;
+                this.Close();
+            }
         }
         private void onButtonFinish_Click(object sender, EventArgs e) {
             if(this.btnFinishClickHandler != null) {
@@ -653,12 +656,12 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             }
 
             this.RefreshButtons();
-            // These tests compare with !=, so the first branch runs on every page except Select
-            // Table, and on Select Table the second branch runs.
-            if(this.tabControl.ActiveTab != this.tabPageSelectTable) {
+            // The range box takes the focus on Select Table and the header box on Additional
+            // Options.
+            if(this.tabControl.ActiveTab == this.tabPageSelectTable) {
                 this.ActiveControl = this.textBoxRange;
             }
-            else if(this.tabControl.ActiveTab != this.tabPageAdditionalOptions) {
+            else if(this.tabControl.ActiveTab == this.tabPageAdditionalOptions) {
                 this.ActiveControl = this.textBoxActionHeader;
             }
             else {
@@ -830,6 +833,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                             }
                             finally
                             {
+                                if(tempHeaderRange != null) adxUtils.ReleaseComObject(tempHeaderRange);
                                 tempHeaderRange = null;
                             }
                         }
@@ -1059,12 +1063,16 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                             extFile = "mhtml";
                             break;
                         case Microsoft.Office.Interop.Excel.XlFileFormat.xlOpenXMLWorkbook:
-                        case Microsoft.Office.Interop.Excel.XlFileFormat.xlOpenXMLWorkbookMacroEnabled:
                             extFile = "xlsx";
                             break;
+                        case Microsoft.Office.Interop.Excel.XlFileFormat.xlOpenXMLWorkbookMacroEnabled:
+                            extFile = "xlsm";
+                            break;
                         case Microsoft.Office.Interop.Excel.XlFileFormat.xlOpenXMLTemplate:
-                        case Microsoft.Office.Interop.Excel.XlFileFormat.xlOpenXMLTemplateMacroEnabled:
                             extFile = "xltx";
+                            break;
+                        case Microsoft.Office.Interop.Excel.XlFileFormat.xlOpenXMLTemplateMacroEnabled:
+                            extFile = "xltm";
                             break;
                     }
                     // Path.ChangeExtension adds the leading dot itself, which is why the extension

@@ -617,6 +617,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                         workRangeAddress = sourceSSR.RangeAddress;
                     }
 
+                    AddIns.Common.adxUtils.ReleaseComObject(headerRange); headerRange = null;
                     headerRange = adxRangeUtils.RangeByAddressLocal(sourceSSR.HeaderRangeAddress);
                 }
                 else
@@ -667,9 +668,10 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                             {
                                 Excel.Range currblock = blocks[blockIndex];
                                 object[,] areaCollectionValues = null;
-                                // Value2 is a 2-D array only for a block of more than one cell. A
-                                // single-cell block adds no rows and does not set tempFormatRange.
-                                if ((currblock.Value2 is object[,]))
+                                // Value2 is a 2-D array only for a block of more than one cell. An
+                                // empty single-cell block adds no rows and does not set
+                                // tempFormatRange.
+                                if ((currblock.Value2 != null))
                                 {
                                     if (tempFormatRange == null)
                                     {
@@ -686,8 +688,15 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                                     else
                                     {
                                         // Value2 is read by late binding. The array Excel returns
-                                        // is 1-based, which the second loop below relies on.
-                                        areaCollectionValues = (object[,])currblock.GetType().InvokeMember("Value2", BindingFlags.GetProperty, null, currblock, null);
+                                        // is 1-based, which the second loop below relies on. A
+                                        // single cell gives a scalar, wrapped into such an array.
+                                        object blockValues = currblock.GetType().InvokeMember("Value2", BindingFlags.GetProperty, null, currblock, null);
+                                        areaCollectionValues = blockValues as object[,];
+                                        if (areaCollectionValues == null)
+                                        {
+                                            areaCollectionValues = (object[,])Array.CreateInstance(typeof(object), new int[] { 1, 1 }, new int[] { 1, 1 });
+                                            areaCollectionValues[1, 1] = blockValues;
+                                        }
                                     }
 
                                     AreaGroup newRecord = new AreaGroup(areaCollectionValues, areaIndex);
@@ -875,6 +884,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                         }
                     }
 
+                    AddIns.Common.adxUtils.ReleaseComObject(workRange); workRange = null;
                     firstCell = (Excel.Range)newWorkSheet.Cells[1 + headerRowsCount, 1];
                     lastCell = (Excel.Range)newWorkSheet.Cells[rowsCount + headerRowsCount, columnsCount];
                     workRange = newWorkSheet.get_Range(firstCell, lastCell);
@@ -919,6 +929,9 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                             {
                                 return;
                             }
+                            AddIns.Common.adxUtils.ReleaseComObject(firstCell); firstCell = null;
+                            AddIns.Common.adxUtils.ReleaseComObject(lastCell); lastCell = null;
+                            AddIns.Common.adxUtils.ReleaseComObject(workRange); workRange = null;
                             firstCell = (Excel.Range)newWorkSheet.Cells[headerRowsCount + loop, 1];
                             lastCell = (Excel.Range)newWorkSheet.Cells[headerRowsCount + loop, columnsCount];
                             workRange = newWorkSheet.get_Range(firstCell, lastCell);
@@ -1032,6 +1045,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                             // loop is the 1-based position of the key in sorted order. It is used
                             // only when results are named by number.
                             nameNewWorkSheet = newResultName(ss, loop, sourceSSR);
+                            AddIns.Common.adxUtils.ReleaseComObject(newWorksheet); newWorksheet = null;
                             newWorksheet = (Excel.Worksheet)sheets.Add(Type.Missing, objWorksheet, Type.Missing, Type.Missing);
                             if (newWorksheet != null)
                             {
@@ -1126,6 +1140,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                                     }
                                     else
                                     {
+                                        AddIns.Common.adxUtils.ReleaseComObject(newWorksheet); newWorksheet = null;
                                         newWorksheet = (Excel.Worksheet)sheets.Add(Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                                     }
 
@@ -1416,6 +1431,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
 
                         // From here on, SRange is the data without the header, and its width is
                         // the column count used for every row array.
+                        AddIns.Common.adxUtils.ReleaseComObject(SRange); SRange = null;
                         SRange = adxRangeUtils.RangeByAddressLocal(strNameRowName);
                         columnsCount = adxRangeUtils.ColumnsCount(SRange);
 
@@ -1571,16 +1587,16 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                         if (adxExcelUtils.Application.appVersion >= ExcelVersion.Excel11)
                         {
                             counterExcelApp.SheetsInNewWorkbook = iHeader;
-
-                            // The bar is filled to the end whatever way the run ended, and the
-                            // counts are published to ActionResult for GetFinalMessage.
-                            _actionProcess.ProgressIndicator.Position = _actionProcess.ProgressIndicator.Maximum;
-
-                            _actionProcess.ActionResult.WorkBookCount = workBookCount;
-                            _actionProcess.ActionResult.WorkSheetCount = workSheetCount;
-
-                            Thread.CurrentThread.CurrentCulture = oldCulture;
                         }
+
+                        // The bar is filled to the end whatever way the run ended, and the
+                        // counts are published to ActionResult for GetFinalMessage.
+                        _actionProcess.ProgressIndicator.Position = _actionProcess.ProgressIndicator.Maximum;
+
+                        _actionProcess.ActionResult.WorkBookCount = workBookCount;
+                        _actionProcess.ActionResult.WorkSheetCount = workSheetCount;
+
+                        Thread.CurrentThread.CurrentCulture = oldCulture;
                         adxExcelUtils.Application.Calculation = calculation;
 
                         if (resultRange != null)
@@ -1701,8 +1717,10 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                                 formatSuffixex = "html";
                                 break;
                             case XlFileFormat.xlOpenXMLTemplate:
-                            case XlFileFormat.xlOpenXMLTemplateMacroEnabled:
                                 formatSuffixex = "xltx";
+                                break;
+                            case XlFileFormat.xlOpenXMLTemplateMacroEnabled:
+                                formatSuffixex = "xltm";
                                 break;
                             case XlFileFormat.xlTemplate:
                                 formatSuffixex = "xlt";

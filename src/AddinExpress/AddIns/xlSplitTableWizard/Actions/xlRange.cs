@@ -304,6 +304,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                     // первая строка - данные или имена столбцов?
                     rangeCells = BaseRange.Cells;
                     firstCell = rangeCells[1, 1] as Excel.Range;
+                    baseRangeHasHeaderRowAbove = false;
                     // Only a range below row 1 can have a row above it to test.
                     if (firstCell.Row > 1)
                     {
