@@ -64,7 +64,7 @@ namespace xlSplitTableWizard.Tests
 
         ActionProcess Split(Host host, ResultMode to, string folder = null, Action<SourceRange> more = null, IProgressControl progress = null)
         {
-            var ap = new ActionProcess(new AppOptions()) { ProgressIndicator = progress ?? new ProgressBarInetrfaceAdapter(new ProgressBar()) };
+            var ap = new ActionProcess(new AppOptions()) { ProgressIndicator = progress ?? new ProgressBarInterfaceAdapter(new ProgressBar()) };
             ap.AfterFinish += (sender, ok) => success = ok;
             var s = ap.SourceSSR;
             s.RangeSheet = host.Sheet;

@@ -46,7 +46,7 @@ namespace xlSplitTableWizard.Tests
         {
             using (var host = new Host(Table()))
             {
-                var manager = AddinManager.Getinstance();
+                var manager = AddinManager.GetInstance();
                 var source = host.Excel.ActiveWorkbook;
                 var result = host.Excel.Workbooks.Add();
                 source.Activate();

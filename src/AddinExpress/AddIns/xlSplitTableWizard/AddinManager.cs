@@ -19,7 +19,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard
 {
     /// <summary>
     /// Connects the Excel ribbon button to the split wizard and handles messages posted back after
-    /// it runs. The constructor stores this object as the static instance that Getinstance returns.
+    /// it runs. The constructor stores this object as the static instance that GetInstance returns.
     /// </summary>
     internal class AddinManager : IModule
     {
@@ -35,7 +35,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard
                 return _reg;
             } }
         /// <summary>
-        /// Set on every construction, so Getinstance returns the manager created last, or null
+        /// Set on every construction, so GetInstance returns the manager created last, or null
         /// before any has been created.
         /// </summary>
         private static AddinManager instance = null;
@@ -61,7 +61,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard
             }
         }
 
-        internal static AddinManager Getinstance()
+        internal static AddinManager GetInstance()
         {
             return instance;
         }
@@ -92,7 +92,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard
             DisplayModeParameters.Instance = new DisplayModeParameters(adxRegSettings.GetOptionsRegistryKey(strings.ProductName, string.Empty));
             EnableButtonsManager.InitializeManager(mainModule);
             EnableButtonsManager.Add(this);
-            // Set before the module events are hooked, so a handler that calls Getinstance already
+            // Set before the module events are hooked, so a handler that calls GetInstance already
             // gets this object.
             instance = this;
             this.events = mainModule.GetEvents();

@@ -29,7 +29,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
         internal AsyncDispatcher AsyncDispatcher { get; private set; }
 
         public Microsoft.Office.Interop.Excel._Application ExcelApp {
-            get { return AddinManager.Getinstance().Module.HostApplication as Microsoft.Office.Interop.Excel._Application; }
+            get { return AddinManager.GetInstance().Module.HostApplication as Microsoft.Office.Interop.Excel._Application; }
         }
 
         private static swwWizard activeForm;
@@ -61,7 +61,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             this.ConnectButtonHandlers();
             this.Options = new AppOptions();
             this.ActionProcess = new ActionProcess(this.Options);
-            this.ActionProcess.ProgressIndicator = new ProgressBarInetrfaceAdapter(this.progressSearch);
+            this.ActionProcess.ProgressIndicator = new ProgressBarInterfaceAdapter(this.progressSearch);
             this.ActionProcess.SourceSSR.AfterFillColumnNames += new AfterFillColumnNamesDelegate(onSource_AfterFillColumnNames);
             this.ActionProcess.BeforeStart += new ActionProcess.ActionProcessEvent(onActionProcess_BeforeStart);
             this.ActionProcess.AfterFinish += new ActionProcess.ActionProcessFinishEvent(onActionProcess_AfterFinish);
@@ -328,7 +328,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
         public static void Execute() {
             try {
                 bool resVal = false;
-                AddinManager.Getinstance().stFolderPath = string.Empty;
+                AddinManager.GetInstance().stFolderPath = string.Empty;
                 if(activeForm != null) {
                     return;
                 }
@@ -375,8 +375,8 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                 using(AdxThreadInfo info = new AdxThreadInfo(Consts.GetThreadInfoProperties())) {
                     if(tLicInfo.Execute(info)) {
                         activeForm = new swwWizard(info);
-                        activeForm.SelectionManager.ShowRangeDialog += () => AddinManager.Getinstance().ShowInputBox();
-                        activeForm.SelectionManager.ShowSelection += (address, cancel) => AddinManager.Getinstance().SelectRange(address, cancel);
+                        activeForm.SelectionManager.ShowRangeDialog += () => AddinManager.GetInstance().ShowInputBox();
+                        activeForm.SelectionManager.ShowSelection += (address, cancel) => AddinManager.GetInstance().SelectRange(address, cancel);
                     }
                     else {
                         activeForm = null;
@@ -395,26 +395,26 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                         }
                         else {
                             if(activeForm.ActionProcess.SourceSSR.SplitTo == ResultMode.MultipleWorkbooks) {
-                                AddinManager.Getinstance().stFolderPath = activeForm.ActionProcess.SourceSSR.FolderToSave;
+                                AddinManager.GetInstance().stFolderPath = activeForm.ActionProcess.SourceSSR.FolderToSave;
                             }
                             string finalMessagetStr = activeForm.ActionProcess.GetFinalMessage();
                             // On versions newer than Excel 2010, when workbooks were produced, the
                             // final message goes through a window message, so it is shown after
                             // the dialog has closed, not from inside this method.
                             if(activeForm.ActionProcess.ActionResult.WorkBookCount > 0 && adxExcelUtils.Application.appVersion > XL.ExcelVersion.Excel2010) {
-                                AddinManager.Getinstance().stResultMessage = finalMessagetStr;
-                                AddinManager.Getinstance().Module.SendMessage((int)AddinManager.Getinstance().uiUserMsg, IntPtr.Zero, IntPtr.Zero);
+                                AddinManager.GetInstance().stResultMessage = finalMessagetStr;
+                                AddinManager.GetInstance().Module.SendMessage((int)AddinManager.GetInstance().uiUserMsg, IntPtr.Zero, IntPtr.Zero);
                             }
                             else {
-                                AddinManager.Getinstance().stResultMessage = string.Empty;
+                                AddinManager.GetInstance().stResultMessage = string.Empty;
                                 Messages.ShowInformation(AddinImages.split_table_all_16_64, finalMessagetStr, Localization.ui.WizardTitle);
                                 tLicInfo.Execute(Consts.GetThreadInfoProperties(), AdxThreadInfoCheck.DialogueMode.OnlyLicense, DisplayModeParameters.Instance);
                             }
                             if(activeForm.ActionProcess.SourceSSR.SplitTo == ResultMode.CurrentWorkbook)
                                 activeForm.ActionProcess.RestoreRange();
                             else if(activeForm.ActionProcess.SourceSSR.SplitTo == ResultMode.NewWorkbook && !string.IsNullOrEmpty(activeForm.ActionProcess.ActionResult.NewWorkbookName)) {
-                                AddinManager.Getinstance().workbookNameToActivate = activeForm.ActionProcess.ActionResult.NewWorkbookName;
-                                AddinManager.Getinstance().Module.SendMessage((int)AddinManager.Getinstance().uiUserMsgActivateWorkbook, IntPtr.Zero, IntPtr.Zero);
+                                AddinManager.GetInstance().workbookNameToActivate = activeForm.ActionProcess.ActionResult.NewWorkbookName;
+                                AddinManager.GetInstance().Module.SendMessage((int)AddinManager.GetInstance().uiUserMsgActivateWorkbook, IntPtr.Zero, IntPtr.Zero);
                             }
                             AddinManager.ShowMarketingNoticeIfNeeded();
                             using(AdxThreadInfo info = new AdxThreadInfo(Consts.GetThreadInfoProperties())) {

@@ -1447,9 +1447,9 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
 
                         bool dontShowTooManySheets = false;
 
-                        if (AddinManager.Getinstance().Reg != null)
+                        if (AddinManager.GetInstance().Reg != null)
                         {
-                            dontShowTooManySheets = AddinManager.Getinstance().Reg.NeedToShow;
+                            dontShowTooManySheets = AddinManager.GetInstance().Reg.NeedToShow;
                         }
 
                         // With more than 10 groups the user is warned once, unless the "don't
@@ -1462,17 +1462,17 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                                                          MessageBoxButtons.OK, ui.checkCaption, ref dontShowTooManySheets) == DialogResult.Cancel)
                             {
                                 largeCountSheet = true;
-                                if (AddinManager.Getinstance().Reg != null)
+                                if (AddinManager.GetInstance().Reg != null)
                                 {
-                                    AddinManager.Getinstance().Reg.NeedToShow = dontShowTooManySheets;
+                                    AddinManager.GetInstance().Reg.NeedToShow = dontShowTooManySheets;
                                 }
                                 return;
                             }
                             else
                             {
-                                if (AddinManager.Getinstance().Reg != null)
+                                if (AddinManager.GetInstance().Reg != null)
                                 {
-                                    AddinManager.Getinstance().Reg.NeedToShow = dontShowTooManySheets;
+                                    AddinManager.GetInstance().Reg.NeedToShow = dontShowTooManySheets;
                                 }
                             }
                         }

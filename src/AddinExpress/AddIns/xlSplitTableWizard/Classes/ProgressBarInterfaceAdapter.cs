@@ -8,11 +8,11 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Classes
     /// bar.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class ProgressBarInetrfaceAdapter : IProgressControl
+    public class ProgressBarInterfaceAdapter : IProgressControl
     {
         private ProgressBar progressBar;
 
-        public ProgressBarInetrfaceAdapter(ProgressBar AProgressBar)
+        public ProgressBarInterfaceAdapter(ProgressBar AProgressBar)
         {
             this.progressBar = AProgressBar;
         }
