@@ -2,7 +2,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
     using System;
 
     public partial class swwWizard {
-        private int stepsCount=5; private bool boolFlagFirst=true; private string strFolderNameToSave=string.Empty,strFullFileNameToSave=string.Empty,tempTextEdbtnSaveToFolder=string.Empty,tempTextEdbtnSaveToFile=string.Empty;
+        private int stepsCount=5; private bool reloadSaveToDefault=true; private string strFolderNameToSave=string.Empty,strFullFileNameToSave=string.Empty,tempTextEdbtnSaveToFolder=string.Empty,tempTextEdbtnSaveToFile=string.Empty;
 
         private System.ComponentModel.IContainer components = null;
         private AddinExpress.AddIns.AdxControls.Button buttonStop;
@@ -15,7 +15,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
         private AddinExpress.AddIns.AdxControls.Label labelRowsCountLabel;
         private System.Windows.Forms.ProgressBar progressSearch;
         private System.Windows.Forms.Panel panelCurrentSettings;
-        private AddinExpress.AddIns.AdxControls.Label labelControl34;
+        private AddinExpress.AddIns.AdxControls.Label labelKeyColumnsCaption;
         private AddinExpress.AddIns.AdxControls.Label labelSingleRangeKeyColumns;
         private AddinExpress.AddIns.AdxControls.Label labelSingleRangeAction;
         private AddinExpress.AddIns.AdxControls.Label labelFinishMessage;
@@ -30,10 +30,10 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
         private AddinExpress.AddIns.AdxControls.TextBox textBoxActionEnd;
         private AddinExpress.AddIns.AdxControls.TextBox textBoxActionBegin;
         private AddinExpress.AddIns.AdxControls.CheckBox checkBoxActionEnd;
-        private AddinExpress.AddIns.AdxControls.CheckBox ceckBoxActionBegin;
+        private AddinExpress.AddIns.AdxControls.CheckBox checkBoxActionBegin;
         private AddinExpress.AddIns.AdxControls.Label labelActionSaveName;
         private AddinExpress.AddIns.Templates.CustomControls.SelectRangeButtonEdit textBoxActionHeader;
-        private AddinExpress.AddIns.AdxControls.CheckBox chechBoxActionCopyHeader;
+        private AddinExpress.AddIns.AdxControls.CheckBox checkBoxActionCopyHeader;
         private System.Windows.Forms.SaveFileDialog saveFileDialog;
         private AddinExpress.AddIns.AdxControls.Label labelAddText;
         private AddinExpress.AddIns.AdxControls.BottomPanel panelBottom;
@@ -50,7 +50,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
         private AddinExpress.AddIns.AdxControls.Label labelSelectedCountSSR;
         private AddinExpress.AddIns.Templates.CustomControls.WizardStepControl wizardStepControl3;
         private AddinExpress.AddIns.Templates.CustomControls.WizardStepControl wizardStepControl4;
-        private AddinExpress.AddIns.AdxControls.Label labelControl1;
+        private AddinExpress.AddIns.AdxControls.Label labelCurrentSettings;
         private AddinExpress.AddIns.Templates.CustomControls.WizardStepControl wizardStepControl5;
         internal AddinExpress.AddIns.AdxControls.TabControl tabControl;
         private AddinExpress.AddIns.XL.SelectRangeDialog selectRangeDialog;
@@ -72,13 +72,13 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             this.buttonFinish = new AddinExpress.AddIns.AdxControls.Button();
             this.tabPageFinish = new AddinExpress.AddIns.AdxControls.TabPage();
             this.wizardStepControl5 = new AddinExpress.AddIns.Templates.CustomControls.WizardStepControl();
-            this.labelControl1 = new AddinExpress.AddIns.AdxControls.Label();
+            this.labelCurrentSettings = new AddinExpress.AddIns.AdxControls.Label();
             this.labelRowsCount = new AddinExpress.AddIns.AdxControls.Label();
             this.labelFinishMessage = new AddinExpress.AddIns.AdxControls.Label();
             this.labelRowsCountLabel = new AddinExpress.AddIns.AdxControls.Label();
             this.progressSearch = new System.Windows.Forms.ProgressBar();
             this.panelCurrentSettings = new System.Windows.Forms.Panel();
-            this.labelControl34 = new AddinExpress.AddIns.AdxControls.Label();
+            this.labelKeyColumnsCaption = new AddinExpress.AddIns.AdxControls.Label();
             this.labelSingleRangeKeyColumns = new AddinExpress.AddIns.AdxControls.Label();
             this.labelSingleRangeAction = new AddinExpress.AddIns.AdxControls.Label();
             this.tabPageSelectTable = new AddinExpress.AddIns.AdxControls.TabPage();
@@ -110,11 +110,11 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             this.checkBoxCopyFormats = new AddinExpress.AddIns.AdxControls.CheckBox();
             this.labelAddText = new AddinExpress.AddIns.AdxControls.Label();
             this.textBoxActionHeader = new AddinExpress.AddIns.Templates.CustomControls.SelectRangeButtonEdit();
-            this.chechBoxActionCopyHeader = new AddinExpress.AddIns.AdxControls.CheckBox();
+            this.checkBoxActionCopyHeader = new AddinExpress.AddIns.AdxControls.CheckBox();
             this.textBoxActionEnd = new AddinExpress.AddIns.AdxControls.TextBox();
             this.textBoxActionBegin = new AddinExpress.AddIns.AdxControls.TextBox();
             this.checkBoxActionEnd = new AddinExpress.AddIns.AdxControls.CheckBox();
-            this.ceckBoxActionBegin = new AddinExpress.AddIns.AdxControls.CheckBox();
+            this.checkBoxActionBegin = new AddinExpress.AddIns.AdxControls.CheckBox();
             this.labelActionSaveName = new AddinExpress.AddIns.AdxControls.Label();
             this.folderBrowserDialog = new System.Windows.Forms.FolderBrowserDialog();
             this.saveFileDialog = new System.Windows.Forms.SaveFileDialog();
@@ -208,7 +208,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             // tabPageFinish
             // 
             this.tabPageFinish.Controls.Add(this.wizardStepControl5);
-            this.tabPageFinish.Controls.Add(this.labelControl1);
+            this.tabPageFinish.Controls.Add(this.labelCurrentSettings);
             this.tabPageFinish.Controls.Add(this.labelRowsCount);
             this.tabPageFinish.Controls.Add(this.labelFinishMessage);
             this.tabPageFinish.Controls.Add(this.labelRowsCountLabel);
@@ -235,16 +235,16 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             this.wizardStepControl5.TabIndex = 44;
             this.wizardStepControl5.Text = null;
             // 
-            // labelControl1
+            // labelCurrentSettings
             // 
-            this.labelControl1.AutoSize = true;
-            this.labelControl1.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-            this.labelControl1.LabelType = AddinExpress.AddIns.AdxControls.LabelType.Regular;
-            this.labelControl1.Location = new System.Drawing.Point(18, 149);
-            this.labelControl1.Name = "labelControl1";
-            this.labelControl1.Size = new System.Drawing.Size(112, 15);
-            this.labelControl1.TabIndex = 32;
-            this.labelControl1.Text = "Your current settings:";
+            this.labelCurrentSettings.AutoSize = true;
+            this.labelCurrentSettings.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
+            this.labelCurrentSettings.LabelType = AddinExpress.AddIns.AdxControls.LabelType.Regular;
+            this.labelCurrentSettings.Location = new System.Drawing.Point(18, 149);
+            this.labelCurrentSettings.Name = "labelCurrentSettings";
+            this.labelCurrentSettings.Size = new System.Drawing.Size(112, 15);
+            this.labelCurrentSettings.TabIndex = 32;
+            this.labelCurrentSettings.Text = "Your current settings:";
             // 
             // labelRowsCount
             // 
@@ -291,7 +291,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             // panelCurrentSettings
             // 
             this.panelCurrentSettings.AutoSize = true;
-            this.panelCurrentSettings.Controls.Add(this.labelControl34);
+            this.panelCurrentSettings.Controls.Add(this.labelKeyColumnsCaption);
             this.panelCurrentSettings.Controls.Add(this.labelSingleRangeKeyColumns);
             this.panelCurrentSettings.Controls.Add(this.labelSingleRangeAction);
             this.panelCurrentSettings.Location = new System.Drawing.Point(18, 169);
@@ -300,18 +300,18 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             this.panelCurrentSettings.Size = new System.Drawing.Size(543, 222);
             this.panelCurrentSettings.TabIndex = 3;
             // 
-            // labelControl34
+            // labelKeyColumnsCaption
             // 
-            this.labelControl34.AutoSize = true;
-            this.labelControl34.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-            this.labelControl34.LabelType = AddinExpress.AddIns.AdxControls.LabelType.Regular;
-            this.labelControl34.Location = new System.Drawing.Point(10, 66);
-            this.labelControl34.Margin = new System.Windows.Forms.Padding(0);
-            this.labelControl34.Name = "labelControl34";
-            this.labelControl34.Size = new System.Drawing.Size(209, 15);
-            this.labelControl34.TabIndex = 2;
-            this.labelControl34.Text = "The values are splited in these columns:";
-            this.labelControl34.Visible = false;
+            this.labelKeyColumnsCaption.AutoSize = true;
+            this.labelKeyColumnsCaption.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
+            this.labelKeyColumnsCaption.LabelType = AddinExpress.AddIns.AdxControls.LabelType.Regular;
+            this.labelKeyColumnsCaption.Location = new System.Drawing.Point(10, 66);
+            this.labelKeyColumnsCaption.Margin = new System.Windows.Forms.Padding(0);
+            this.labelKeyColumnsCaption.Name = "labelKeyColumnsCaption";
+            this.labelKeyColumnsCaption.Size = new System.Drawing.Size(209, 15);
+            this.labelKeyColumnsCaption.TabIndex = 2;
+            this.labelKeyColumnsCaption.Text = "The values are splited in these columns:";
+            this.labelKeyColumnsCaption.Visible = false;
             // 
             // labelSingleRangeKeyColumns
             // 
@@ -668,11 +668,11 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             this.tabPageAdditionalOptions.Controls.Add(this.checkBoxCopyFormats);
             this.tabPageAdditionalOptions.Controls.Add(this.labelAddText);
             this.tabPageAdditionalOptions.Controls.Add(this.textBoxActionHeader);
-            this.tabPageAdditionalOptions.Controls.Add(this.chechBoxActionCopyHeader);
+            this.tabPageAdditionalOptions.Controls.Add(this.checkBoxActionCopyHeader);
             this.tabPageAdditionalOptions.Controls.Add(this.textBoxActionEnd);
             this.tabPageAdditionalOptions.Controls.Add(this.textBoxActionBegin);
             this.tabPageAdditionalOptions.Controls.Add(this.checkBoxActionEnd);
-            this.tabPageAdditionalOptions.Controls.Add(this.ceckBoxActionBegin);
+            this.tabPageAdditionalOptions.Controls.Add(this.checkBoxActionBegin);
             this.tabPageAdditionalOptions.Controls.Add(this.labelActionSaveName);
             this.tabPageAdditionalOptions.Location = new System.Drawing.Point(0, -1);
             this.tabPageAdditionalOptions.Name = "tabPageAdditionalOptions";
@@ -778,16 +778,16 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             this.textBoxActionHeader.ButtonClick += new System.EventHandler(this.onTextBoxRange_ButtonClick);
             this.textBoxActionHeader.EnabledChanged += new System.EventHandler(this.onTextBoxActionHeader_EnabledChanged);
             // 
-            // chechBoxActionCopyHeader
+            // checkBoxActionCopyHeader
             // 
-            this.chechBoxActionCopyHeader.AutoSize = true;
-            this.chechBoxActionCopyHeader.Location = new System.Drawing.Point(149, 256);
-            this.chechBoxActionCopyHeader.Name = "chechBoxActionCopyHeader";
-            this.chechBoxActionCopyHeader.Size = new System.Drawing.Size(91, 19);
-            this.chechBoxActionCopyHeader.TabIndex = 5;
-            this.chechBoxActionCopyHeader.Text = "Copy header:";
-            this.chechBoxActionCopyHeader.UseDefaultStyle = true;
-            this.chechBoxActionCopyHeader.CheckedChanged += new System.EventHandler(this.onChekBoxActionCopyHeader_CheckedChanged);
+            this.checkBoxActionCopyHeader.AutoSize = true;
+            this.checkBoxActionCopyHeader.Location = new System.Drawing.Point(149, 256);
+            this.checkBoxActionCopyHeader.Name = "checkBoxActionCopyHeader";
+            this.checkBoxActionCopyHeader.Size = new System.Drawing.Size(91, 19);
+            this.checkBoxActionCopyHeader.TabIndex = 5;
+            this.checkBoxActionCopyHeader.Text = "Copy header:";
+            this.checkBoxActionCopyHeader.UseDefaultStyle = true;
+            this.checkBoxActionCopyHeader.CheckedChanged += new System.EventHandler(this.onCheckBoxActionCopyHeader_CheckedChanged);
             // 
             // textBoxActionEnd
             // 
@@ -839,16 +839,16 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             this.checkBoxActionEnd.UseDefaultStyle = true;
             this.checkBoxActionEnd.CheckedChanged += new System.EventHandler(this.onCheckBoxActionEnd_CheckedChanged);
             // 
-            // ceckBoxActionBegin
+            // checkBoxActionBegin
             // 
-            this.ceckBoxActionBegin.AutoSize = true;
-            this.ceckBoxActionBegin.Location = new System.Drawing.Point(149, 166);
-            this.ceckBoxActionBegin.Name = "ceckBoxActionBegin";
-            this.ceckBoxActionBegin.Size = new System.Drawing.Size(91, 19);
-            this.ceckBoxActionBegin.TabIndex = 1;
-            this.ceckBoxActionBegin.Text = "Before name:";
-            this.ceckBoxActionBegin.UseDefaultStyle = true;
-            this.ceckBoxActionBegin.CheckStateChanged += new System.EventHandler(this.onCheckBoxActionBegin_CheckStateChanged);
+            this.checkBoxActionBegin.AutoSize = true;
+            this.checkBoxActionBegin.Location = new System.Drawing.Point(149, 166);
+            this.checkBoxActionBegin.Name = "checkBoxActionBegin";
+            this.checkBoxActionBegin.Size = new System.Drawing.Size(91, 19);
+            this.checkBoxActionBegin.TabIndex = 1;
+            this.checkBoxActionBegin.Text = "Before name:";
+            this.checkBoxActionBegin.UseDefaultStyle = true;
+            this.checkBoxActionBegin.CheckStateChanged += new System.EventHandler(this.onCheckBoxActionBegin_CheckStateChanged);
             // 
             // labelActionSaveName
             // 

@@ -46,7 +46,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
         }
         /// <summary>
         /// Order matters: InitializeComponent must run before the language and handlers, and
-        /// ActionProcess must exist before InitializeUserObjetcs, which reads SourceSSR.
+        /// ActionProcess must exist before InitializeUserObjects, which reads SourceSSR.
         /// </summary>
         internal swwWizard(AdxThreadInfo threadInfo) {
             this.AsyncDispatcher = new AsyncDispatcher();
@@ -66,7 +66,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             this.ActionProcess.BeforeStart += new ActionProcess.ActionProcessEvent(onActionProcess_BeforeStart);
             this.ActionProcess.AfterFinish += new ActionProcess.ActionProcessFinishEvent(onActionProcess_AfterFinish);
             this.ActionProcess.ProcessRows += new ActionProcess.ActionProcessEvent(onActionProcess_ProcessRows);
-            this.InitializeUserObjetcs();
+            this.InitializeUserObjects();
             this.UpdateState(threadInfo);
             this.textBoxRange.CheckRangeAddress = true;
             this.textBoxRange.SelectRange = true;
@@ -99,10 +99,10 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             // Panel
             this.labelSelectedCountSSR.Text = "";
             this.labelActionSaveName.Text = Localization.ui.labelActionSaveName1;
-            this.labelControl1.Text = Localization.ui.labelControl1;
+            this.labelCurrentSettings.Text = Localization.ui.labelCurrentSettings;
             this.labelFinishMessage.Text = Localization.ui.lblFinishMessage;
             this.labelRowsCountLabel.Text = Localization.ui.lblRowsCountLabel;
-            this.labelControl34.Text = Localization.ui.labelControl34;
+            this.labelKeyColumnsCaption.Text = Localization.ui.labelKeyColumnsCaption;
             this.labelSingleRangeAction.Text = Localization.ui.lblSingleRangeAction;
             this.labelSelectDataRange.Text = Localization.ui.lblSelectDataRange;
             // TableList
@@ -115,9 +115,9 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             this.labelHeaderAndFormatting.Text = Localization.ui.labelHeaderAndFormatting;
             this.checkBoxCopyFormats.Text = Localization.ui.cbCopyFormats;
             this.labelAddText.Text = Localization.ui.labelAddText;
-            this.chechBoxActionCopyHeader.Text = Localization.ui.chedActionCopyHeader;
+            this.checkBoxActionCopyHeader.Text = Localization.ui.chedActionCopyHeader;
             this.checkBoxActionEnd.Text = Localization.ui.chedActionEnd;
-            this.ceckBoxActionBegin.Text = Localization.ui.chedActionBegin;
+            this.checkBoxActionBegin.Text = Localization.ui.chedActionBegin;
             this.radioCurrentWB.Text = Localization.ui.rgSplitTo1;
             this.radioNewWB.Text = Localization.ui.rgSplitTo2;
             this.radioMultipleWB.Text = Localization.ui.rgSplitTo3;
@@ -138,7 +138,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             }
             return base.ProcessCmdKey(ref msg, keyData);
         }
-        private void InitializeUserObjetcs() {
+        private void InitializeUserObjects() {
             this.tabControl.ActiveTab = this.tabPageSelectTable;
             this.onTabControl_TabChanged(tabControl, new EventArgs());
             // RangeSheet is taken from the active sheet at startup; picking a range on another
@@ -167,7 +167,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
         /// wizard away from the finish page, processing is skipped. An expired, unregistered trial
         /// also returns without running.
         /// </summary>
-        private void Processdata() {
+        private void ProcessData() {
             this.stepsPainter.LineStep = this.tabPageFinish.TabIndex + 1;
             this.stepsPainter.PaintControl = this.tabPageFinish;
             this.tabControl.ActiveTab = this.tabPageFinish;
@@ -190,11 +190,11 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                     this.tabControl.ActiveTab = this.tabPageAction;
                 }
             } catch(EAdxExcelAddinWarning aw) {
-                AddinManager.Logger.AddException("Processdata", aw);
+                AddinManager.Logger.AddException("ProcessData", aw);
                 Messages.ShowWarning(AddinImages.split_table_all_16_64, aw.Message, Localization.ui.WizardTitle);
                 this.DialogResult = DialogResult.Cancel;
             } catch(Exception exc) {
-                AddinManager.Logger.AddException("Processdata", exc);
+                AddinManager.Logger.AddException("ProcessData", exc);
                 this.DialogResult = DialogResult.Cancel;
                 throw;
             }
@@ -290,12 +290,12 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             // limit and the excess; for example 250 checked against 200 reports an excess of 50.
             int maxKeyColumns, maxKeyColumnsIgnoreSpaces;
             if(adxExcelUtils.Application.appVersion >= ExcelVersion.Excel2007) {
-                maxKeyColumns = 400;
-                maxKeyColumnsIgnoreSpaces = 200;
+                maxKeyColumns = Consts.DRE_MAX_KEYCOLUMNS_COUNT_XL2007;
+                maxKeyColumnsIgnoreSpaces = Consts.DRE_MAX_KEYCOLUMNS_IGNORE_SPACES_COUNT_XL2007;
             }
             else {
-                maxKeyColumns = 80;
-                maxKeyColumnsIgnoreSpaces = 40;
+                maxKeyColumns = Consts.DRE_MAX_KEYCOLUMNS_COUNT_XL2003;
+                maxKeyColumnsIgnoreSpaces = Consts.DRE_MAX_KEYCOLUMNS_IGNORE_SPACES_COUNT_XL2003;
             }
             int allowedCount = this.Options.IgnoreExtraSpaces ? maxKeyColumnsIgnoreSpaces : maxKeyColumns;
             if(checkedCount > allowedCount) {
@@ -397,17 +397,17 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                             if(activeForm.ActionProcess.SourceSSR.SplitTo == ResultMode.MultipleWorkbooks) {
                                 AddinManager.GetInstance().stFolderPath = activeForm.ActionProcess.SourceSSR.FolderToSave;
                             }
-                            string finalMessagetStr = activeForm.ActionProcess.GetFinalMessage();
+                            string finalMessage = activeForm.ActionProcess.GetFinalMessage();
                             // On versions newer than Excel 2010, when workbooks were produced, the
                             // final message goes through a window message, so it is shown after
                             // the dialog has closed, not from inside this method.
                             if(activeForm.ActionProcess.ActionResult.WorkBookCount > 0 && adxExcelUtils.Application.appVersion > XL.ExcelVersion.Excel2010) {
-                                AddinManager.GetInstance().stResultMessage = finalMessagetStr;
+                                AddinManager.GetInstance().stResultMessage = finalMessage;
                                 AddinManager.GetInstance().Module.SendMessage((int)AddinManager.GetInstance().uiUserMsg, IntPtr.Zero, IntPtr.Zero);
                             }
                             else {
                                 AddinManager.GetInstance().stResultMessage = string.Empty;
-                                Messages.ShowInformation(AddinImages.split_table_all_16_64, finalMessagetStr, Localization.ui.WizardTitle);
+                                Messages.ShowInformation(AddinImages.split_table_all_16_64, finalMessage, Localization.ui.WizardTitle);
                                 tLicInfo.Execute(Consts.GetThreadInfoProperties(), AdxThreadInfoCheck.DialogueMode.OnlyLicense, DisplayModeParameters.Instance);
                             }
                             if(activeForm.ActionProcess.SourceSSR.SplitTo == ResultMode.CurrentWorkbook)
@@ -519,12 +519,12 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             this.Close();
         }
         /// <summary>
-        /// Close runs right after Processdata, unless the wizard has left the finish page. A run
+        /// Close runs right after ProcessData, unless the wizard has left the finish page. A run
         /// that finished, or that was stopped, closes with OK; a warning or a skipped run closes
         /// with Cancel.
         /// </summary>
         private void internalFinishClick(object sender, EventArgs e) {
-            this.Processdata();
+            this.ProcessData();
             if(this.tabControl.ActiveTab == this.tabPageFinish) {
                 this.DialogResult = this.DialogResult == DialogResult.OK || this.ActionProcess.CancelProcessing() ? DialogResult.OK : DialogResult.Cancel;
                 this.Close();
@@ -562,10 +562,10 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
         }
 
         private void onTabControl_TabChanged(object sender, EventArgs e) {
-            AdxControls.TabPage activeTapPage = this.tabControl.ActiveTab;
-            if(activeTapPage == this.tabPageSelectTable) {
+            AdxControls.TabPage activeTabPage = this.tabControl.ActiveTab;
+            if(activeTabPage == this.tabPageSelectTable) {
                 this.SelectionManager.Enabled = true;
-                activeTapPage.SelectNextControl(null, true, true, false, true);
+                activeTabPage.SelectNextControl(null, true, true, false, true);
                 // The address box is filled only when it is empty. The current selection is
                 // expanded to the whole table and selected. Otherwise the stored base range is
                 // selected again.
@@ -598,7 +598,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                     adxRangeUtils.RangeSelect(this.ActionProcess.SourceSSR.BaseRange);
                 }
             }
-            else if(activeTapPage == this.tabPageKeyColumns) {
+            else if(activeTabPage == this.tabPageKeyColumns) {
                 Microsoft.Office.Interop.Excel.Range tempRange = null;
                 try {
                     this.SelectionManager.Enabled = false;
@@ -634,7 +634,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                 }
                 this.table.Select();
             }
-            else if(activeTapPage == this.tabPageAction) {
+            else if(activeTabPage == this.tabPageAction) {
                 this.SelectionManager.Enabled = false;
                 // The default folder and file name are computed once, on the first visit. Empty
                 // strings mean "not set yet", and values edited by the user survive later visits.
@@ -645,12 +645,12 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                     this.strFullFileNameToSave = this.getCurrentWorkbookFolderName() + Localization.ui.DefaultFileName + this.GetCurrentWorkbookFileType();
                 }
             }
-            else if(activeTapPage == this.tabPageAdditionalOptions) {
+            else if(activeTabPage == this.tabPageAdditionalOptions) {
                 this.SelectionManager.Enabled = this.textBoxActionHeader.Enabled;
                 this.checkBoxCopyFormats.Checked = this.Options.CopyFormats;
                 this.buttonFinish.Select();
             }
-            else if(activeTapPage == this.tabPageFinish) {
+            else if(activeTabPage == this.tabPageFinish) {
                 this.SelectionManager.Enabled = false;
                 this.FillProcessingPageInfo();
             }
@@ -717,7 +717,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                         // versions accept them.
                         if(adxRangeUtils.HasQueryTable(this.ActionProcess.SourceSSR.BaseRange)
                             && adxExcelUtils.Application.appVersion == XL.ExcelVersion.Excel2003 
-                            && adxExcelUtils.Application.Build < 8000)
+                            && adxExcelUtils.Application.Build < Consts.QUERYTABLE_WARNING_EXCEL2003_AFTER_SP2_HOTFIX_BUILD)
                             throw new EAdxExcelAddinWarning(Localization.messages.msgWarningQueryTableInRange);
                         if(adxRangeUtils.IsEmptyValuesRange(this.ActionProcess.SourceSSR.BaseRange))
                             throw new EAdxExcelAddinWarning(AddinExpress.AddIns.Templates.Localization.messages.HasNoData);
@@ -812,8 +812,8 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                     {
                         if(this.ActionProcess.SourceSSR.RangeSheet != null) adxWorksheetUtils.Activate(this.ActionProcess.SourceSSR.RangeSheet);
                         // Additional Options
-                        this.ActionProcess.SourceSSR.HeaderCopy = this.chechBoxActionCopyHeader.Checked;
-                        if(this.chechBoxActionCopyHeader.Checked)
+                        this.ActionProcess.SourceSSR.HeaderCopy = this.checkBoxActionCopyHeader.Checked;
+                        if(this.checkBoxActionCopyHeader.Checked)
                         {
                             if(!StrUtils.Equals(this.ActionProcess.SourceSSR.HeaderRangeAddress, this.textBoxActionHeader.Text))
                             {
@@ -837,14 +837,12 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                                 tempHeaderRange = null;
                             }
                         }
-                        // NameNewWorksheet is 0 when "Key values" is chosen and 1 when "Number" is
-                        // chosen.
-                        this.ActionProcess.SourceSSR.NameNewWorksheet = radioKeyValues.Checked ? 0 : 1;
-                        this.ActionProcess.SourceSSR.AddBeginName = this.ceckBoxActionBegin.Checked;
+                        this.ActionProcess.SourceSSR.NameNewWorksheet = radioKeyValues.Checked ? WorksheetNames.FromKeyFields : WorksheetNames.FromNumber;
+                        this.ActionProcess.SourceSSR.AddBeginName = this.checkBoxActionBegin.Checked;
                         // Prefix and suffix text is copied only while its checkbox is on.
                         // Otherwise the previous StringBeginName/StringEndName value stays in
                         // place, and AddBeginName/AddEndName decide whether it is used.
-                        if(this.ceckBoxActionBegin.Checked)
+                        if(this.checkBoxActionBegin.Checked)
                         {
                             this.ActionProcess.SourceSSR.StringBeginName = this.textBoxActionBegin.Text;
                         }
@@ -861,10 +859,10 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                     if(setActiveOnError != null)
                     {
                         this.ActiveControl = setActiveOnError;
-                        if((object)setActiveOnError is AdxControls.Button) (((object)setActiveOnError) as AdxControls.Button).Select();
-                        else if((object)setActiveOnError is AdxControls.Table) 
+                        if(setActiveOnError is AdxControls.Button) (setActiveOnError as AdxControls.Button).Select();
+                        else if(setActiveOnError is AdxControls.Table) 
                         {
-                            var treeList = ((object)setActiveOnError) as AdxControls.Table;
+                            var treeList = setActiveOnError as AdxControls.Table;
                             // A table with no focused node gets its first node focused, so the
                             // keyboard lands inside the list after an error.
                             if(treeList.FocusedNode == null) treeList.FirstNode.Focused = true;
@@ -912,10 +910,10 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             try {
                 allWorkbooks = ExcelApp.Workbooks;
                 for(int i = 1; i <= allWorkbooks.Count; i++) {
-                    Microsoft.Office.Interop.Excel.Workbook wordBook = null;
+                    Microsoft.Office.Interop.Excel.Workbook workbook = null;
                     try {
-                        wordBook = allWorkbooks[i];
-                        string fullName = wordBook.Name;
+                        workbook = allWorkbooks[i];
+                        string fullName = workbook.Name;
                         // Keys are the workbook's Name cut at the last dot, so "Report.xlsx"
                         // becomes "Report" and an unsaved "Book1" stays whole. selectWorkbookName
                         // compares its candidates against these extension-less names.
@@ -927,10 +925,10 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                             aWorkbooks.Add(fullName);
                         }
                     } finally {
-                        if(wordBook != null) {
-                            adxUtils.ReleaseComObject(wordBook);
+                        if(workbook != null) {
+                            adxUtils.ReleaseComObject(workbook);
                         }
-                        wordBook = null;
+                        workbook = null;
                     }
                 }
             } finally {
@@ -940,9 +938,9 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             return aWorkbooks;
         }
 
-        private string getWorkbookNameFromFullName(string fullFathName) {
-            int aPost = fullFathName.LastIndexOf("\\");
-            return fullFathName.Substring(aPost + 1);
+        private string getWorkbookNameFromFullName(string fullPathName) {
+            int pos = fullPathName.LastIndexOf("\\");
+            return fullPathName.Substring(pos + 1);
         }
 
         /// <summary>
@@ -950,23 +948,23 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
         /// to the sanitized base name; the extension is split off first and re-attached at the end.
         /// Example: "Report.xlsx" while "Report" and "Report1" are open gives "Report2.xlsx".
         /// </summary>
-        private string selectWorkbookName(string newWorkbookName, string folderRathName, List<string> workbookNames) {
+        private string selectWorkbookName(string newWorkbookName, string folderPathName, List<string> workbookNames) {
             bool isFoundFreeName = false;
             int i = 1;
             string fileNameWithoutExt = string.Empty;
-            string extmtName = string.Empty;
+            string extension = string.Empty;
             int pos = newWorkbookName.LastIndexOf(".");
             if(pos >= 0) {
                 fileNameWithoutExt = newWorkbookName.Substring(0, pos);
-                extmtName = newWorkbookName.Substring(pos);
+                extension = newWorkbookName.Substring(pos);
             }
             else {
                 fileNameWithoutExt = newWorkbookName;
             }
-            // The base name goes through delChartFileName before the loop, so the names compared
+            // The base name goes through delCharsFileName before the loop, so the names compared
             // against open workbooks are the sanitized ones, not what the user typed.
-            fileNameWithoutExt = delChartFileName(fileNameWithoutExt);
-            string forCatFileNameWithoutExt = fileNameWithoutExt;
+            fileNameWithoutExt = delCharsFileName(fileNameWithoutExt);
+            string baseFileNameWithoutExt = fileNameWithoutExt;
             while(!isFoundFreeName) {
                 if(workbookNames.Contains(fileNameWithoutExt)) {
                     string digit = i.ToString();
@@ -975,21 +973,21 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                     // together. When it is exceeded, the base is cut to 213 - (folder length +
                     // digit length) characters before the digit is appended, so a folder of 200
                     // characters and digit "3" keep 10 characters of the base.
-                    if(folderRathName.Length + newWorkbookName.Length + digit.Length > 260 - 47) {
-                        // forCatFileNameWithoutExt is used rather than the previous candidate, so
+                    if(folderPathName.Length + newWorkbookName.Length + digit.Length > 260 - 47) {
+                        // baseFileNameWithoutExt is used rather than the previous candidate, so
                         // each try appends a single counter to the original base instead of
                         // stacking "11", "112" and so on.
-                        fileNameWithoutExt = forCatFileNameWithoutExt.Substring(0, 260 - 47 - (folderRathName.Length + digit.Length)) + digit;
+                        fileNameWithoutExt = baseFileNameWithoutExt.Substring(0, 260 - 47 - (folderPathName.Length + digit.Length)) + digit;
                     }
                     else {
-                        fileNameWithoutExt = forCatFileNameWithoutExt + digit;
+                        fileNameWithoutExt = baseFileNameWithoutExt + digit;
                     }
                 }
                 else {
                     isFoundFreeName = true;
                 }
             }
-            return fileNameWithoutExt + extmtName;
+            return fileNameWithoutExt + extension;
         }
 
         /// <summary>
@@ -997,10 +995,9 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
         /// name length unchanged. A name left blank after trimming falls back to the localized
         /// default file name.
         /// </summary>
-        private string delChartFileName(string s) {
-            string cInvalidFilenameChars = "<>[]:|*?\"'\\/.";
-            for(int i = 0; i < cInvalidFilenameChars.Length; i++) {
-                s = s.Replace(cInvalidFilenameChars[i], ' ');
+        private string delCharsFileName(string s) {
+            for(int i = 0; i < Consts.forbiddenWorkBookSymbols.Length; i++) {
+                s = s.Replace(Consts.forbiddenWorkBookSymbols[i], ' ');
             }
             if(s.Trim().Length == 0) {
                 s = Localization.ui.DefaultFileName;
@@ -1101,7 +1098,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             string value = textBox.Text;
             this.SelectionManager.Enabled = false;
             Microsoft.Office.Interop.Excel.Range present = null, selection = null, temp = null, usedRange = null;
-            object excelApp = null;
+            Microsoft.Office.Interop.Excel.Worksheet selectionSheet = null;
             try
             {
                 present = string.IsNullOrEmpty(value) ? null : adxRangeUtils.RangeByAddressLocal(value);
@@ -1122,10 +1119,10 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                     {
                     if(textBox == this.textBoxRange)
                     {
-                        excelApp = selection.Worksheet as Microsoft.Office.Interop.Excel.Worksheet;
-                        if(excelApp != null)
+                        selectionSheet = selection.Worksheet;
+                        if(selectionSheet != null)
                         {
-                            (excelApp as Microsoft.Office.Interop.Excel.Worksheet).Activate();
+                            selectionSheet.Activate();
                             this.ActionProcess.SourceSSR.RangeSheet = adxExcelUtils.Application.ActiveSheet as Microsoft.Office.Interop.Excel.Worksheet;
                             if(this.tabControl.ActiveTabIndex == 0)
                             {
@@ -1170,8 +1167,8 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                 present = null;
                 if(selection != null) adxUtils.ReleaseComObject(selection);
                 selection = null;
-                if(excelApp != null) adxUtils.ReleaseComObject(excelApp);
-                excelApp = null;
+                if(selectionSheet != null) adxUtils.ReleaseComObject(selectionSheet);
+                selectionSheet = null;
                 if(temp != null) adxUtils.ReleaseComObject(temp);
                 temp = null;
                 if(usedRange != null) adxUtils.ReleaseComObject(usedRange);
@@ -1186,7 +1183,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                 // follows whether the table has headers.
                 this.ActionProcess.SourceSSR.HasHeaderRow = this.checkBoxDataRangeHasHeader.Checked;
                 adxRangeUtils.RangeSelect(this.ActionProcess.SourceSSR.DataRange);
-                this.chechBoxActionCopyHeader.Checked = this.checkBoxDataRangeHasHeader.Checked;
+                this.checkBoxActionCopyHeader.Checked = this.checkBoxDataRangeHasHeader.Checked;
             }
         }
 
@@ -1260,7 +1257,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
         /// <summary>
         /// Folder mode refuses to open the dialog for a missing folder and reverts the text to the
         /// value saved on Enter. The chosen folder always ends with a backslash. Clearing
-        /// boolFlagFirst keeps setSaveTo from overwriting the text the user picked.
+        /// reloadSaveToDefault keeps setSaveTo from overwriting the text the user picked.
         /// </summary>
         private void edbtnSaveTo_ButtonClick(object sender, EventArgs e) {
             if(this.radioMultipleWB.Checked) {
@@ -1285,11 +1282,11 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                         this.textBoxSaveTo.SetTooltip(this.strFolderNameToSave);
                     }
                 }
-                this.boolFlagFirst = false;
+                this.reloadSaveToDefault = false;
             } else if(this.radioNewWB.Checked) {
                 string finalPath = string.Empty;
                 string pathSave = this.textBoxSaveTo.Text.Trim();
-                if(this.isValidPatchName(pathSave, out finalPath)) {
+                if(this.isValidPathName(pathSave, out finalPath)) {
                     string ext = GetCurrentWorkbookFileType();
                     string title = string.Format("Excel files (*{0})|*{0}", ext);
                     this.saveFileDialog.Filter = title;
@@ -1310,19 +1307,19 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                     Messages.ShowWarning(AddinImages.split_table_all_16_64, Localization.messages.FolderPathError, Localization.ui.WizardTitle);
                     this.textBoxSaveTo.Focus();
                 }
-                this.boolFlagFirst = false;
+                this.reloadSaveToDefault = false;
             }
         }
 
         private void onCheckBoxActionBegin_CheckStateChanged(object sender, EventArgs e) {
-            this.textBoxActionBegin.Enabled = this.ceckBoxActionBegin.Checked;
+            this.textBoxActionBegin.Enabled = this.checkBoxActionBegin.Checked;
         }
         private void onCheckBoxActionEnd_CheckedChanged(object sender, EventArgs e) {
             this.textBoxActionEnd.Enabled = this.checkBoxActionEnd.Checked;
         }
-        private void onChekBoxActionCopyHeader_CheckedChanged(object sender, EventArgs e) {
-            this.textBoxActionHeader.Enabled = this.chechBoxActionCopyHeader.Checked;
-            if(this.chechBoxActionCopyHeader.Checked) {
+        private void onCheckBoxActionCopyHeader_CheckedChanged(object sender, EventArgs e) {
+            this.textBoxActionHeader.Enabled = this.checkBoxActionCopyHeader.Checked;
+            if(this.checkBoxActionCopyHeader.Checked) {
                 if(this.ActionProcess.SourceSSR.HeaderRange != null) {
                     this.textBoxActionHeader.Text = adxRangeUtils.GetLocalAddress(this.ActionProcess.SourceSSR.HeaderRange);
                 } else {
@@ -1344,12 +1341,12 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             }
         }
         /// <summary>
-        /// Switching mode sets boolFlagFirst, so setSaveTo reloads the stored default for the new
+        /// Switching mode sets reloadSaveToDefault, so setSaveTo reloads the stored default for the new
         /// mode. Multiple-workbook mode also strips characters that are not allowed in file names
         /// from the prefix and suffix.
         /// </summary>
         private void onRadio_CheckedChanged(object sender, EventArgs e) {
-            this.boolFlagFirst = true;
+            this.reloadSaveToDefault = true;
             if(this.radioCurrentWB.Checked)
             {
                 this.labelActionSaveName.Text = Localization.ui.labelActionSaveName1;
@@ -1427,14 +1424,14 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                 this.labelActionSaveTo.Enabled = true;
                 this.textBoxSaveTo.Enabled = true;
                 if(this.radioNewWB.Checked) {
-                    if(this.boolFlagFirst) {
+                    if(this.reloadSaveToDefault) {
                         this.textBoxSaveTo.Text = this.strFullFileNameToSave;
                         this.textBoxSaveTo.SetTooltip(this.strFullFileNameToSave);
                     }
                     this.labelActionSaveTo.Text = Localization.ui.lbActionSaveTo1;
                 }
                 else if(this.radioMultipleWB.Checked) {
-                    if(this.boolFlagFirst) {
+                    if(this.reloadSaveToDefault) {
                         this.textBoxSaveTo.Text = this.strFolderNameToSave;
                         this.textBoxSaveTo.SetTooltip(this.strFolderNameToSave);
                     }
@@ -1450,7 +1447,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
             if(this.radioNewWB.Checked) {
                 this.tempTextEdbtnSaveToFile = this.textBoxSaveTo.Text.Trim();
                 string outFinalPath = string.Empty;
-                if(this.isValidPatchName(tempTextEdbtnSaveToFile, out outFinalPath)) {
+                if(this.isValidPathName(tempTextEdbtnSaveToFile, out outFinalPath)) {
                     this.tempTextEdbtnSaveToFile = outFinalPath;
                 }
             }
@@ -1468,77 +1465,77 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
         /// finalPath is always a usable path; the return value says whether the input was valid as
         /// typed.
         /// </summary>
-        private bool isValidPatchName(string textPath, out string finalPath) {
-            bool isTestPath = true;
+        private bool isValidPathName(string textPath, out string finalPath) {
+            bool isValid = true;
             string testPath = textPath.Trim();
-            string pathFlag = string.Empty;
-            string nameFlag = string.Empty;
+            string folderPart = string.Empty;
+            string namePart = string.Empty;
             if(testPath.LastIndexOf("\\") != -1) {
                 int aPos = testPath.LastIndexOf("\\") + 1;
-                pathFlag = testPath.Substring(0, aPos);
-                nameFlag = testPath.Substring(aPos, testPath.Length - aPos);
+                folderPart = testPath.Substring(0, aPos);
+                namePart = testPath.Substring(aPos, testPath.Length - aPos);
             } else {
-                nameFlag = testPath;
+                namePart = testPath;
             }
 
-            if(!string.IsNullOrEmpty(pathFlag)) {
+            if(!string.IsNullOrEmpty(folderPart)) {
                 char[] invalidPathChars = System.IO.Path.GetInvalidPathChars();
                 for(int i = 0; i < invalidPathChars.Length; i++) {
-                    if(pathFlag.Contains(invalidPathChars[i].ToString())) {
-                        isTestPath = false;
+                    if(folderPart.Contains(invalidPathChars[i].ToString())) {
+                        isValid = false;
                         break;
                     }
                 }
-                if(pathFlag.Contains("?") || pathFlag.Contains("*")) {
-                    isTestPath = false;
+                if(folderPart.Contains("?") || folderPart.Contains("*")) {
+                    isValid = false;
                 }
-                if(isTestPath) {
+                if(isValid) {
                     // DirectoryInfo turns a relative folder into a full path before the existence
                     // check.
-                    pathFlag = new System.IO.DirectoryInfo(pathFlag).FullName;
-                    if(!System.IO.Directory.Exists(pathFlag)) {
-                        isTestPath = false;
-                        pathFlag = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                    folderPart = new System.IO.DirectoryInfo(folderPart).FullName;
+                    if(!System.IO.Directory.Exists(folderPart)) {
+                        isValid = false;
+                        folderPart = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                     }
                 } else {
-                    pathFlag = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                    folderPart = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 }
             } else {
-                pathFlag = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                folderPart = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             }
             bool isAllowForInvalidFilenameChars = true;
-            if(!string.IsNullOrEmpty(nameFlag)) {
+            if(!string.IsNullOrEmpty(namePart)) {
                 char[] invalidFilenameChars = System.IO.Path.GetInvalidFileNameChars();
                 for(int i = 0; i < invalidFilenameChars.Length; i++) {
-                    if(nameFlag.Contains(invalidFilenameChars[i].ToString())) {
+                    if(namePart.Contains(invalidFilenameChars[i].ToString())) {
                         isAllowForInvalidFilenameChars = false;
-                        isTestPath = false;
+                        isValid = false;
                         break;
                     }
                 }
                 if(isAllowForInvalidFilenameChars) {
-                    System.IO.FileInfo file = new System.IO.FileInfo(nameFlag);
+                    System.IO.FileInfo file = new System.IO.FileInfo(namePart);
                     var shortName = file.Name;
                     if(string.IsNullOrEmpty(file.Extension)) {
-                        nameFlag = shortName + GetCurrentWorkbookFileType();
+                        namePart = shortName + GetCurrentWorkbookFileType();
                     } else {
-                        nameFlag = shortName;
+                        namePart = shortName;
                     }
                 } else {
-                    nameFlag = Localization.ui.DefaultFileName + GetCurrentWorkbookFileType();
-                    isTestPath = false;
+                    namePart = Localization.ui.DefaultFileName + GetCurrentWorkbookFileType();
+                    isValid = false;
                 }
             } else {
-                nameFlag = Localization.ui.DefaultFileName + GetCurrentWorkbookFileType();
-                isTestPath = false;
+                namePart = Localization.ui.DefaultFileName + GetCurrentWorkbookFileType();
+                isValid = false;
             }
-            finalPath = System.IO.Path.Combine(pathFlag, nameFlag);
-            return isTestPath;
+            finalPath = System.IO.Path.Combine(folderPart, namePart);
+            return isValid;
         }
         private void onTextBoxSaveTo_Leave(object sender, System.EventArgs e){
             if(this.radioNewWB.Checked){
                 string finalPath = string.Empty;
-                if(this.isValidPatchName(this.textBoxSaveTo.Text.Trim(), out finalPath)) {
+                if(this.isValidPathName(this.textBoxSaveTo.Text.Trim(), out finalPath)) {
                     this.textBoxSaveTo.Text = finalPath;
                     this.textBoxSaveTo.SetTooltip(finalPath);
                     this.strFullFileNameToSave = finalPath;
@@ -1581,9 +1578,8 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
         /// </summary>
         private void onTextBoxActionEnd_TextChanging(object sender, TextChangingEventArgs e) {
             if(!this.radioMultipleWB.Checked) {
-                string cInvalidForSheetName = "?/\\*:[]'";
-                for(int i = 0; i < cInvalidForSheetName.Length; i++) {
-                    if(e.NewText.IndexOf(cInvalidForSheetName[i]) > -1) {
+                for(int i = 0; i < Consts.forbiddenWorkSheetSymbols.Length; i++) {
+                    if(e.NewText.IndexOf(Consts.forbiddenWorkSheetSymbols[i]) > -1) {
                         e.Cancel = true;
                         Messages.ShowWarning(AddinImages.split_table_all_16_64, Localization.messages.msgNoCorrectCharacterWS, Localization.ui.WizardTitle);
                         break;
@@ -1591,9 +1587,8 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
                 }
             }
             else {
-                string cInvalid = "<>[]:|*?\"'\\/.";
-                for(int i = 0; i < cInvalid.Length; i++) {
-                    if(e.NewText.IndexOf(cInvalid[i]) > -1) {
+                for(int i = 0; i < Consts.forbiddenWorkBookSymbols.Length; i++) {
+                    if(e.NewText.IndexOf(Consts.forbiddenWorkBookSymbols[i]) > -1) {
                         e.Cancel = true;
                         Messages.ShowWarning(AddinImages.split_table_all_16_64, Localization.messages.msgNoCorrectCharacterWB, Localization.ui.WizardTitle);
                         break;
@@ -1604,10 +1599,9 @@ namespace AddinExpress.AddIns.xlSplitTableWizard {
         private void clearForbiddenWorkBookSymbols() {
             string v1 = this.textBoxActionBegin.Text;
             string v2 = this.textBoxActionEnd.Text;
-            string cInvalid = "<>[]:|*?\"'\\/.";
-            for(int i = 0; i < cInvalid.Length; i++) {
-                v1 = deleteCharFromString(v1, cInvalid[i]);
-                v2 = deleteCharFromString(v2, cInvalid[i]);
+            for(int i = 0; i < Consts.forbiddenWorkBookSymbols.Length; i++) {
+                v1 = deleteCharFromString(v1, Consts.forbiddenWorkBookSymbols[i]);
+                v2 = deleteCharFromString(v2, Consts.forbiddenWorkBookSymbols[i]);
             }
             this.textBoxActionBegin.Text = v1;
             this.textBoxActionEnd.Text = v2;

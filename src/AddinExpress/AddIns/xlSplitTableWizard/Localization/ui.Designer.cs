@@ -66,8 +66,8 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Localization {
         internal static string labelActionSaveName1 => ResourceManager.GetString("labelActionSaveName1", resourceCulture);
         internal static string labelActionSaveName2 => ResourceManager.GetString("labelActionSaveName2", resourceCulture);
         internal static string labelAddText => ResourceManager.GetString("labelAddText", resourceCulture);
-        internal static string labelControl1 => ResourceManager.GetString("labelControl1", resourceCulture);
-        internal static string labelControl34 => ResourceManager.GetString("labelControl34", resourceCulture);
+        internal static string labelCurrentSettings => ResourceManager.GetString("labelCurrentSettings", resourceCulture);
+        internal static string labelKeyColumnsCaption => ResourceManager.GetString("labelKeyColumnsCaption", resourceCulture);
         internal static string labelHeaderAndFormatting => ResourceManager.GetString("labelHeaderAndFormatting", resourceCulture);
         internal static string lbActionSaveTo1 => ResourceManager.GetString("lbActionSaveTo1", resourceCulture);
         internal static string lbActionSaveTo2 => ResourceManager.GetString("lbActionSaveTo2", resourceCulture);
