@@ -257,7 +257,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                 throw new EAdxExcelAddinWarning(messages.msgWarningMultipleSheetsSelected1);
             }
 
-            Excel.Worksheet ws = (Excel.Worksheet)ARange.Worksheet;
+            Excel.Worksheet ws = ARange.Worksheet;
 
             if (adxWorkbookUtils.IsShared(ws.Parent as Workbook))
             {
@@ -314,7 +314,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
             }
 
             // Query tables in the range are refused only on Excel11 builds below 8000.
-            if (adxRangeUtils.HasQueryTable(ARange) && adxExcelUtils.Application.appVersion == ExcelVersion.Excel11 && adxExcelUtils.Application.Build < 8000)
+            if (adxRangeUtils.HasQueryTable(ARange) && adxExcelUtils.Application.appVersion == ExcelVersion.Excel11 && adxExcelUtils.Application.Build < Consts.QUERYTABLE_WARNING_EXCEL2003_AFTER_SP2_HOTFIX_BUILD)
             {
                 throw new EAdxExcelAddinWarning(messages.msgWarningQueryTableInRange);
             }
@@ -327,7 +327,6 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
          /// </summary>
          public string GetFinalMessage()
          {
-            string strResult = string.Empty;
             StringBuilder SB = new StringBuilder();
             if (ActionResult.WorkBookCount > 0)
             {
@@ -354,8 +353,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                     SB.AppendLine(string.Empty);
                 SB.Append(messages.msgFinalDuplicateRowsNotFound);
             }
-            strResult = SB.ToString();
-            return strResult;
+            return SB.ToString();
         }
         #endregion Methods
 
@@ -530,7 +528,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                     headerRange = adxRangeUtils.RangeByAddressLocal(sourceSSR.HeaderRangeAddress);
 
                     int headerBottomRowPosition = 0;
-                    int workDataAreaBottomRowPosition = 0;
+                    int workDataAreaRowsCount = 0;
                     int workDataAreaFirstRowPosition = 0;
                     int workDataAreaFirstColumnPosition = 0;
                     int workDataAreaColumnsCount = 0;
@@ -556,9 +554,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                         try
                         {
                             workDataAreaFirstRowPosition = DR.Row;
-                            // This holds the data row count, not a row number. It is only used to
-                            // work out the last row below.
-                            workDataAreaBottomRowPosition = DR.Count;
+                            workDataAreaRowsCount = DR.Count;
                         }
                         finally
                         {
@@ -592,7 +588,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                             workDataRangeFirstCell = (Excel.Range)currentWorkSheet.Cells[headerBottomRowPosition, workDataAreaFirstColumnPosition];
                             // Last data row = first row + count - 1. For example, a selection of
                             // rows 3..10 is 3 + 8 - 1 = 10.
-                            int maxRowToSelect = workDataAreaFirstRowPosition + workDataAreaBottomRowPosition - 1;
+                            int maxRowToSelect = workDataAreaFirstRowPosition + workDataAreaRowsCount - 1;
                             int maxColumnToSelect = workDataAreaFirstColumnPosition + workDataAreaColumnsCount - 1;
                             workDataRangeLastCell = (Excel.Range)currentWorkSheet.Cells[maxRowToSelect, maxColumnToSelect];
                             workRange = currentWorkSheet.get_Range(workDataRangeFirstCell, workDataRangeLastCell);
@@ -1366,14 +1362,14 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
             {
                 largeCountSheet = false;
                 isCopyFormats = copyFormats;
-                int iHeader = 1;
+                int sheetsInNewWorkbook = 1;
                 isHeaderCopy = sourceSSR.HeaderCopy;
 
 
                 CultureInfo oldCulture = Thread.CurrentThread.CurrentCulture;
                 CultureInfo newCulture = null;
 
-                string strNameRowName = string.Empty;
+                string workRangeAddress = string.Empty;
                 //Excel
                 Excel.Range headerRange = null;
                 Excel.Range tempFormatRange = null;
@@ -1384,7 +1380,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                 _actionProcess.NewFormatWorksheetName = null;
                 string nameNewResultWorkbook = string.Empty;
 
-                Excel._Application counterExcelApp = adxExcelUtils.Application.excelApp;
+                Excel._Application excelApp = adxExcelUtils.Application.excelApp;
                 Excel.XlCalculation calculation = adxExcelUtils.Application.Calculation;
 
                 Excel.Range SRange = adxRangeUtils.RangeByAddressLocal(sourceSSR.RangeAddress);
@@ -1395,16 +1391,16 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                     try
                     {
                         adxExcelUtils.Application.Calculation = XlCalculation.xlCalculationManual;
-                        counterExcelApp.DisplayAlerts = false;
+                        excelApp.DisplayAlerts = false;
                         // =========== Local settings =============
-                        newCulture = new CultureInfo(counterExcelApp.LanguageSettings.get_LanguageID(MsoAppLanguageID.msoLanguageIDUI));
+                        newCulture = new CultureInfo(excelApp.LanguageSettings.get_LanguageID(MsoAppLanguageID.msoLanguageIDUI));
                         Thread.CurrentThread.CurrentCulture = newCulture;
                         if (adxExcelUtils.Application.appVersion >= ExcelVersion.Excel11)
                         {
                             try
                             {
-                                iHeader = counterExcelApp.SheetsInNewWorkbook;
-                                counterExcelApp.SheetsInNewWorkbook = 1;
+                                sheetsInNewWorkbook = excelApp.SheetsInNewWorkbook;
+                                excelApp.SheetsInNewWorkbook = 1;
                             }
                             catch (Exception)
                             { }
@@ -1413,7 +1409,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                         // table style.
                         isRemoveBorders = !adxRangeUtils.HasTableStyle(SRange);
                         currentWorkSheet = (Excel.Worksheet)adxExcelUtils.Application.ActiveSheet;
-                        headerRange = getHeaderRange(sourceSSR, out strNameRowName, SRange, currentWorkSheet);
+                        headerRange = getHeaderRange(sourceSSR, out workRangeAddress, SRange, currentWorkSheet);
                         keyColumnIndexes.Clear();
                         for (int ii = 0; ii < sourceSSR.RangeColumns.KeyColumns.Count; ii++)
                         {
@@ -1432,7 +1428,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                         // From here on, SRange is the data without the header, and its width is
                         // the column count used for every row array.
                         AddIns.Common.adxUtils.ReleaseComObject(SRange); SRange = null;
-                        SRange = adxRangeUtils.RangeByAddressLocal(strNameRowName);
+                        SRange = adxRangeUtils.RangeByAddressLocal(workRangeAddress);
                         columnsCount = adxRangeUtils.ColumnsCount(SRange);
 
                         if (!getResultTable(SRange, rowsCount, ref tempFormatRange))
@@ -1484,7 +1480,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                             workBookCount = 0;
                             workSheetCount = 0;
 
-                            currentWorkbook = (Excel.Workbook)adxExcelUtils.Application.ActiveWorkbook;
+                            currentWorkbook = adxExcelUtils.Application.ActiveWorkbook;
                             int maxSplitPartsCount = rowsCount / tempResultTable.Count;
                             _actionProcess.ProgressIndicator.Step = maxSplitPartsCount;
                             // A helper sheet is added to the source workbook to hold one unmerged
@@ -1586,7 +1582,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                     {
                         if (adxExcelUtils.Application.appVersion >= ExcelVersion.Excel11)
                         {
-                            counterExcelApp.SheetsInNewWorkbook = iHeader;
+                            excelApp.SheetsInNewWorkbook = sheetsInNewWorkbook;
                         }
 
                         // The bar is filled to the end whatever way the run ended, and the
@@ -1662,7 +1658,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                             AddIns.Common.adxUtils.ReleaseComObject(currentWorkbook);
                         }
                         currentWorkbook = null;
-                        counterExcelApp.DisplayAlerts = true;
+                        excelApp.DisplayAlerts = true;
                     }
                 }
             }
@@ -1687,58 +1683,58 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
 
                     if (!System.IO.Path.HasExtension(fileName))
                     {
-                        string formatSuffixex = string.Empty;
+                        string formatSuffix = string.Empty;
                         switch (fileFormat)
                         {
                             case XlFileFormat.xlOpenXMLWorkbook:
-                                formatSuffixex = "xlsx";
+                                formatSuffix = "xlsx";
                                 break;
                             case XlFileFormat.xlOpenXMLWorkbookMacroEnabled:
-                                formatSuffixex = "xlsm";
+                                formatSuffix = "xlsm";
                                 break;
                             case XlFileFormat.xlCSV:
                             case XlFileFormat.xlCSVMac:
                             case XlFileFormat.xlCSVMSDOS:
-                                formatSuffixex = "csv";
+                                formatSuffix = "csv";
                                 break;
                             case XlFileFormat.xlCurrentPlatformText:
                             case XlFileFormat.xlTextMac:
                             case XlFileFormat.xlTextMSDOS:
                             case XlFileFormat.xlUnicodeText:
-                                formatSuffixex = "txt";
+                                formatSuffix = "txt";
                                 break;
                             case XlFileFormat.xlSYLK:
-                                formatSuffixex = "slk";
+                                formatSuffix = "slk";
                                 break;
                             case XlFileFormat.xlWebArchive:
-                                formatSuffixex = "mhtml";
+                                formatSuffix = "mhtml";
                                 break;
                             case XlFileFormat.xlHtml:
-                                formatSuffixex = "html";
+                                formatSuffix = "html";
                                 break;
                             case XlFileFormat.xlOpenXMLTemplate:
-                                formatSuffixex = "xltx";
+                                formatSuffix = "xltx";
                                 break;
                             case XlFileFormat.xlOpenXMLTemplateMacroEnabled:
-                                formatSuffixex = "xltm";
+                                formatSuffix = "xltm";
                                 break;
                             case XlFileFormat.xlTemplate:
-                                formatSuffixex = "xlt";
+                                formatSuffix = "xlt";
                                 break;
                             case XlFileFormat.xlTextPrinter:
-                                formatSuffixex = "prn";
+                                formatSuffix = "prn";
                                 break;
                             case XlFileFormat.xlDIF:
-                                formatSuffixex = "dif";
+                                formatSuffix = "dif";
                                 break;
                             case XlFileFormat.xlExcel12:
-                                formatSuffixex = "xlsb";
+                                formatSuffix = "xlsb";
                                 break;
                             default:
-                                formatSuffixex = "xls";
+                                formatSuffix = "xls";
                                 break;
                         }
-                        fileName = System.IO.Path.ChangeExtension(fileName, formatSuffixex);
+                        fileName = System.IO.Path.ChangeExtension(fileName, formatSuffix);
                     }
 
                     saveFullPath = System.IO.Path.Combine(folderPath, fileName);
@@ -1795,22 +1791,22 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                             }
                         }
 
-                        int sufice = 1;
+                        int suffixNumber = 1;
                         string tempSheetName = sheetName;
                         // The number is always added to the original name, not to the previous
                         // attempt, so the names tried are Name1, Name2 and so on.
                         while (savedSheetNames.Contains(sheetName.ToLower()))
                         {
-                            string sufixName = sufice.ToString();
-                            if (tempSheetName.Length + sufixName.Length > 31)
+                            string suffix = suffixNumber.ToString();
+                            if (tempSheetName.Length + suffix.Length > 31)
                             {
-                                sheetName = tempSheetName.Substring(0, tempSheetName.Length - sufixName.Length) + sufixName;
+                                sheetName = tempSheetName.Substring(0, tempSheetName.Length - suffix.Length) + suffix;
                             }
                             else
                             {
-                                sheetName = tempSheetName + sufixName;
+                                sheetName = tempSheetName + suffix;
                             }
-                            sufice++;
+                            suffixNumber++;
                         }
                     }
                     finally
@@ -1870,51 +1866,51 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
             /// end. When folder, name and number together exceed MAX_NAME_PATH_LENGTH, the name is
             /// cut to make room for the number.
             /// </summary>
-            private static string selectWorkbookName(string newWorkbookName, string folderRathName, List<string> workbookNames)
+            private static string selectWorkbookName(string newWorkbookName, string folderPathName, List<string> workbookNames)
             {
-                bool trySaveWorkbook = false;
-                int sufice = 1;
-                string sufix = "";
-                string sufixSuffix = "";
+                bool isFoundFreeName = false;
+                int suffixNumber = 1;
+                string suffix = "";
+                string extension = "";
                 string workbookName = "";
                 int indexOfSuffix = newWorkbookName.LastIndexOf(".");
                 if (indexOfSuffix >= 0)
                 {
                     workbookName = newWorkbookName.Substring(0, indexOfSuffix);
-                    sufixSuffix = newWorkbookName.Substring(indexOfSuffix);
+                    extension = newWorkbookName.Substring(indexOfSuffix);
                 }
                 else
                     workbookName = newWorkbookName;
-                workbookName = delChartFileName(workbookName);
+                workbookName = delCharsFileName(workbookName);
                 string tempWorkbookName = workbookName;
-                while (!trySaveWorkbook)
+                while (!isFoundFreeName)
                 {
                     if (workbookNames.Contains(workbookName))
                     {
-                        sufix = sufice.ToString();
-                        sufice++;
-                        if (folderRathName.Length + newWorkbookName.Length + sufix.Length > MAX_NAME_PATH_LENGTH)
+                        suffix = suffixNumber.ToString();
+                        suffixNumber++;
+                        if (folderPathName.Length + newWorkbookName.Length + suffix.Length > MAX_NAME_PATH_LENGTH)
                         {
-                            workbookName = tempWorkbookName.Substring(0, MAX_NAME_PATH_LENGTH - (folderRathName.Length + sufix.Length)) + sufix;
+                            workbookName = tempWorkbookName.Substring(0, MAX_NAME_PATH_LENGTH - (folderPathName.Length + suffix.Length)) + suffix;
                         }
                         else
                         {
-                            workbookName = tempWorkbookName + sufix;
+                            workbookName = tempWorkbookName + suffix;
                         }
                     }
                     else
                     {
-                        trySaveWorkbook = true;
+                        isFoundFreeName = true;
                     }
                 }
-                return workbookName + sufixSuffix;
+                return workbookName + extension;
             }
 
-            private static string getWorkbookNameFromFullName(string fullFathName)
+            private static string getWorkbookNameFromFullName(string fullPathName)
             {
                 string result = string.Empty;
-                int position = fullFathName.LastIndexOf("\\");
-                result = fullFathName.Substring(position + 1);
+                int position = fullPathName.LastIndexOf("\\");
+                result = fullPathName.Substring(position + 1);
                 return result;
             }
 
@@ -1999,7 +1995,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                 {
                     newFileName = newFileName + SourceSSR.StringEndName;
                 }
-                newFileName = delChartFileName(newFileName);
+                newFileName = delCharsFileName(newFileName);
                 if (SourceSSR.FolderToSave.Length + newFileName.Length > MAX_NAME_PATH_LENGTH)//because we need of addition and length of suffix;
                 {
                     newFileName = newFileName.Substring(0, MAX_NAME_PATH_LENGTH - SourceSSR.FolderToSave.Length);
@@ -2008,7 +2004,7 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
                 return newFileName;
             }
 
-            private static string delChartFileName(string s)
+            private static string delCharsFileName(string s)
             {
                 for (int indx = 0; indx < delFileNameValueString.Length; indx++)
                 {
@@ -2028,22 +2024,22 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
             /// Copies each column width of range to the column with the same position on the sheet,
             /// starting at column A.
             /// </summary>
-            private void setColumnsSizeInWorkSheet(Excel.Range range, Excel.Worksheet workshet)
+            private void setColumnsSizeInWorkSheet(Excel.Range range, Excel.Worksheet worksheet)
             {
-                Excel.Range topCell = null;
-                Excel.Range topCellInSheet = null;
+                Excel.Range sheetColumn = null;
+                Excel.Range rangeColumn = null;
                 for (int loop = 1; loop <= range.Columns.Count; loop++)
                 {
                     try
                     {
-                        topCell = (Excel.Range)workshet.Columns[loop, Type.Missing];
-                        topCellInSheet = (Excel.Range)range.Columns[loop, Type.Missing];
-                        topCell.ColumnWidth = topCellInSheet.ColumnWidth;
+                        sheetColumn = (Excel.Range)worksheet.Columns[loop, Type.Missing];
+                        rangeColumn = (Excel.Range)range.Columns[loop, Type.Missing];
+                        sheetColumn.ColumnWidth = rangeColumn.ColumnWidth;
                     }
                     finally
                     {
-                        AddIns.Common.adxUtils.ReleaseComObject(topCellInSheet); topCellInSheet = null;
-                        AddIns.Common.adxUtils.ReleaseComObject(topCell); topCell = null;
+                        AddIns.Common.adxUtils.ReleaseComObject(rangeColumn); rangeColumn = null;
+                        AddIns.Common.adxUtils.ReleaseComObject(sheetColumn); sheetColumn = null;
                     }
                 }
             }
@@ -2090,5 +2086,5 @@ namespace AddinExpress.AddIns.xlSplitTableWizard.Actions
         }
 
 
-    }//class ActionProcessor
+    }//class ActionProcess
 }//namespace
